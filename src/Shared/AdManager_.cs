@@ -186,7 +186,7 @@ namespace Shared
         }
         public void ShowRewardedVideo()
         {
-            if (adPriority == AdPriority.Google)
+            if (ScreenManager._instance.adPriority == ScreenManager.AdPriority.Google)
             {
                 if (reward.IsLoaded)
                 {

@@ -318,7 +318,7 @@ namespace Shared
             return vect;
         }
 
-        public Microsoft.Xna.Framework.Color ColorUpdate(byte R, byte G, byte B, byte A)
+        public Microsoft.Xna.Framework.Color ColorUpdate(byte R, byte G, byte B, byte A = 255)
         {
             _color.R = R;
             _color.G = G;

@@ -184,7 +184,7 @@ namespace Shared
         {
             bool completeValue = true;
             // A 90% black overlay dims the game board behind the dialog.
-            spriteBatch.Draw(this.screenManager.blank, this.Rectangle(0, 0, GameScreen.Device_Width, GameScreen.Device_Height), Color.Black * 0.9f);
+            spriteBatch.Draw(this.screenManager.blank, this.Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.9f);
             bool flag = GameSummary.isLevelComplete;
             if (flag)
             {
@@ -229,7 +229,7 @@ namespace Shared
             Vector2 _Location = _tweenObject.Location;
             // This centres a row of 75-unit slots, one per level goal. Integer division applies
             // before the cast. For example, width 480 with 3 goals gives (480 - 225) / 2 = 127.
-            float num = (float)((GameScreen.Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2);
+            float num = (float)((Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2);
             for (int num2 = 0; num2 < GamePlay.Instance._list_of_target.Count; num2++)
             {
                 GamePlay.Instance._list_of_target[num2].Draw(this.spriteBatch, this.Vector2(num + (float)(num2 * 75), 445f) + _Location, 1.1f);
@@ -260,7 +260,7 @@ namespace Shared
             spriteBatch.DrawString(gameFont, string.Concat(GamePlay.levelScore), Vector2(this._tweenObject.Location.X + 140f + _extra_x_gap + 110, Initial_YGap + 220 + _extra_y_gap), this.ColorUpdate(202, 42, 57, 255), 0f, this.Vector2(0f, 0f), 0.65f, SpriteEffects.None, 0f);
 
             Vector2 _Location = _tweenObject.Location;
-            float num = (float)((GameScreen.Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2);
+            float num = (float)((Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2);
             for (int num2 = 0; num2 < GamePlay.Instance._list_of_target.Count; num2++)
             {
                 GamePlay.Instance._list_of_target[num2].Draw(this.spriteBatch, this.Vector2(num + (float)(num2 * 75), 435f) + _Location, 1.1f);
@@ -342,7 +342,7 @@ namespace Shared
                         screenManager.setCurrentScreen(LevelPage.Instance, false, false);
                         // This passes the coins given and the level so the level map can show the
                         // new stars.
-                        LevelPage.Instance.InitializeStar(coin_given, Shared.GamePlay.levelNumber);
+                        LevelPage.Instance.InitializeStar(coin_given, GamePlay.levelNumber);
                         // The feedback prompt appears on every 20th level (20, 40, ...) while
                         // settingArray[2] is 0.
                         if (MainPage.settingArray[2] == 0 && (GamePlay.levelNumber % 20) == 0)
@@ -364,7 +364,7 @@ namespace Shared
                     {
                         // Next is a 270x90 box centred horizontally at Y 540. It moves with the
                         // dialog's X offset, so taps match the drawn position mid-tween.
-                        if (IsHomeNextClicked == false && screenManager.checkPoints(Rectangle(((GameScreen.Device_Width - 270) / 2) + (int)this._tweenObject.Location.X, 540, 270, 90)))
+                        if (IsHomeNextClicked == false && screenManager.checkPoints(Rectangle(((Device_Width - 270) / 2) + (int)this._tweenObject.Location.X, 540, 270, 90)))
                         {
                             AudioManager.PlaySound("click");
                             base.ButtonNumber = 2;
@@ -393,7 +393,7 @@ namespace Shared
                             base.IsButtonClicked = true;
                             IsHomeNextClicked = true;
 
-                        } else if (!Shared.GameSummary.isLevelComplete && screenManager.checkPoints(Rectangle(((GameScreen.Device_Width - 270) / 2) + (int)this._tweenObject.Location.X, 535, 270, 100)) && !IsHomeNextClicked)
+                        } else if (!Shared.GameSummary.isLevelComplete && screenManager.checkPoints(Rectangle(((Device_Width - 270) / 2) + (int)this._tweenObject.Location.X, 535, 270, 100)) && !IsHomeNextClicked)
                         {
                             AudioManager.PlaySound("click");
                             base.ButtonNumber = 1;

@@ -100,7 +100,7 @@ namespace Shared
 
          
             screenManager.skeletonRenderer.End();
-            Matrix viewMatrix = screenManager._camera.GetViewMatrix(Vector2.Zero);
+            Matrix viewMatrix = screenManager._camera.GetViewMatrix(Microsoft.Xna.Framework.Vector2.Zero);
            
 
             spriteBatch.Begin(transformMatrix: viewMatrix);

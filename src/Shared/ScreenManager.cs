@@ -633,7 +633,7 @@ namespace Shared
                 .start(tweenManager);
         }
 
-        public void UpdateStar(TweenAccesors.TweenTexture2D _tweenObject, Vector2 _finalScale, bool _isBackStar, float final_rotation)
+        public void UpdateStar(TweenAccesors.TweenTexture2D _tweenObject, Vector2 _finalScale, bool _isBackStar = false, float final_rotation = 0f)
         {
             if (_isBackStar)
             {

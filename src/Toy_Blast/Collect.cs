@@ -38,7 +38,7 @@ namespace Toy_Blast
             position_in_list = position;
             current = Vector2(current_pos.X, current_pos.Y);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             scale = 0;
             score = 1;
 
@@ -106,7 +106,7 @@ namespace Toy_Blast
             position_in_list = position;
             current = Vector2(current_pos.X, current_pos.Y);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             this.scale = 0;
             score = 1;
             Vector2 scale_vector = Vector2(scale, scale);
@@ -141,7 +141,7 @@ namespace Toy_Blast
             position_in_list = position;
             current = Vector2(GamePlay.leftGap + col * GamePlay.imageWidth, GamePlay.upperGap + row * GamePlay.imageHeight) + Vector2(GamePlay.imageWidth / 2, GamePlay.imageHeight / 2);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             this.scale = 0;
             score = 1;
             Vector2 scale_vector = Vector2(scale, scale);
@@ -167,7 +167,7 @@ namespace Toy_Blast
             position_in_list = position;
             current = Vector2(GamePlay.leftGap + col * GamePlay.imageWidth, GamePlay.upperGap + row * GamePlay.imageHeight) + Vector2(GamePlay.imageWidth / 2, GamePlay.imageHeight / 2);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             scale = 0;
             score = 1;
 

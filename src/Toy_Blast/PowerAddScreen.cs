@@ -152,6 +152,7 @@ namespace Toy_Blast
 
         public override void LoadContent()
         {
+            GameSummary.Instance.gameSummaryImage = LoadAsset<Texture2D>("gameSummary");
         }
 
         public override void ReInitialize()

@@ -129,7 +129,7 @@ namespace Toy_Blast
 
                 if (direction == 3 || direction == 2)
                 {
-                    if (Math.Abs(final.X - current.X) > diff.X)
+                    if (Math.Abs(final.X - current.X) > Math.Abs(diff.X))
                     {
                         current.X += diff.X;
                     }
@@ -155,7 +155,7 @@ namespace Toy_Blast
                 }
                 else if (direction == 0 || direction == 1)
                 {
-                    if (Math.Abs(final.Y - current.Y) > diff.Y)
+                    if (Math.Abs(final.Y - current.Y) > Math.Abs(diff.Y))
                     {
                         current.Y += diff.Y;
                     }
