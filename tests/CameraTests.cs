@@ -30,12 +30,12 @@ namespace Toy_Blast.Tests
 
                 // The sound icon fills the world's (85..145, 3..63); its middle (115, 33) is drawn at
                 // (325, 19.8) of the window.
-                game.Tap(256 + 115 * 0.6f, 33 * 0.6f);
+                game.TapScreen(256 + 115 * 0.6f, 33 * 0.6f);
                 game.RunFrames(2);
                 Assert.NotEqual(sound, MainPage.settingArray[0]);
 
                 // A second tap there turns it back.
-                game.Tap(256 + 115 * 0.6f, 33 * 0.6f);
+                game.TapScreen(256 + 115 * 0.6f, 33 * 0.6f);
                 game.RunFrames(2);
                 Assert.Equal(sound, MainPage.settingArray[0]);
             }

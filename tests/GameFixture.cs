@@ -20,6 +20,7 @@ namespace Toy_Blast.Tests
 
         public string Home { get; } = Path.Combine(Path.GetTempPath(), "toy_blast_tests_" + Guid.NewGuid().ToString("N"));
         Thread gameThread;
+        Exception failure;
 
         internal Microsoft.Xna.Framework.Game Game => ScreenManager._instance.Game;
 
@@ -27,11 +28,17 @@ namespace Toy_Blast.Tests
         {
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("HOME", Home);
-            gameThread = new Thread(() => new Activity1().PerformCreate(null)) { IsBackground = true };
+            gameThread = new Thread(() =>
+            {
+                try { new Activity1().PerformCreate(null); }
+                catch (Exception e) { failure = e; }
+            }) { IsBackground = true };
             gameThread.Start();
             DateTime end = DateTime.Now.AddSeconds(90);
             while (ScreenManager.updateableGameScreen != LevelPage.Instance)
             {
+                if (failure != null)
+                    throw new Exception("the game stopped", failure);
                 if (DateTime.Now > end)
                     throw new TimeoutException("the game did not reach the level page");
                 Thread.Sleep(100);
@@ -42,6 +49,8 @@ namespace Toy_Blast.Tests
         /// <summary>Runs the action on the game's thread and waits for it.</summary>
         public T Do<T>(Func<T> action)
         {
+            if (failure != null)
+                throw new Exception("the game stopped", failure);
             T result = default(T);
             Exception error = null;
             ManualResetEventSlim done = new ManualResetEventSlim();
@@ -51,8 +60,14 @@ namespace Toy_Blast.Tests
                 catch (Exception e) { error = e; }
                 done.Set();
             });
-            if (!done.Wait(TimeSpan.FromSeconds(30)))
-                throw new TimeoutException("the game's thread did not run the action");
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!done.Wait(100))
+            {
+                if (failure != null)
+                    throw new Exception("the game stopped", failure);
+                if (DateTime.Now > end)
+                    throw new TimeoutException("the game's thread did not run the action");
+            }
             if (error != null)
                 throw new Exception("on the game's thread", error);
             return result;

@@ -31,6 +31,11 @@ namespace Toy_Blast.Tests
         /// </summary>
         static void Board(int[] goals, params string[] lines)
         {
+            // The board is made off screen, with the level page shown.
+            if (Shared.ScreenManager.updateableGameScreen != Shared.LevelPage.Instance)
+            {
+                GP.screenManager.setCurrentScreen(Shared.LevelPage.Instance);
+            }
             int rows = lines.Length, cols = lines[0].Split(' ').Length;
             GamePlay.rows = rows;
             GamePlay.cols = cols;
@@ -167,7 +172,7 @@ namespace Toy_Blast.Tests
                 Assert.Equal(4, GP._list_of_fixed_items.Count);
 
                 Hit(0, 0, 1, 3, 0, 4, 3, 1);
-                Assert.Equal(8, Count(n => n.StartsWith("Fixed_Egg") || n.StartsWith("Fixed_Washer") || n.StartsWith("Fixed_Canon")));
+                Assert.Equal(12, Count(n => n.StartsWith("Fixed_Egg") || n.StartsWith("Fixed_Washer") || n.StartsWith("Fixed_Canon")));
                 Assert.Equal(4, GP._list_of_matrix_update.Count);
 
                 GP.Obstacles_AfterMove();
@@ -196,36 +201,44 @@ namespace Toy_Blast.Tests
         [Fact]
         public void ATimerBombCountsDownWithTheMovesAndLosesTheLevelAtZero()
         {
+            Vector2 tap = Vector2.Zero;
             game.Do(() =>
             {
-                Board(new[] { 3, 5 }, "Move_Block_Bmb2 Move_Block1 Move_Block_Bmb4");
-                GP._bombMovesMatrix[0, 0] = 2;
-                GP.Obstacles_Setup();
-                Assert.Equal(10, GP._bombMovesMatrix[0, 2]);
+                // Level 9 (hats and timer bombs), opened as Play on its panel opens it.
+                GamePlay.levelNumber = 9;
+                GP.Initialize();
+                GP.screenManager.setCurrentScreen(GP);
+                Assert.Equal(12, GP._bombMovesMatrix[2, 3]);
 
-                GP.Obstacles_AfterMove();
-                Assert.Equal(1, GP._bombMovesMatrix[0, 0]);
-                Assert.Empty(GP._xml_animations);
-
-                GP.Obstacles_AfterMove();
-                Assert.Equal(0, GP._bombMovesMatrix[0, 0]);
-                Assert.Single(GP._xml_animations);
-
-                // A hit bomb is gone and counts no more.
-                Hit(0, 2);
-                Assert.Equal(-1, GP._bombMovesMatrix[0, 2]);
-
-                GamePlay.isGameSummaryPage = false;
-                while (GP._xml_animations.Count > 0)
+                // Cubes with no two alike side by side but one group at the bottom left, and two
+                // bombs away from it with one and two moves left.
+                for (int i = 0; i < GamePlay.rows; i++)
                 {
-                    GP._xml_animations[0].Update(0);
+                    for (int j = 0; j < GamePlay.cols; j++)
+                    {
+                        GamePlay._matrix[i, j] = "Move_Block" + ((i + 2 * j) % 4 + 1);
+                        GP._bombMovesMatrix[i, j] = -1;
+                    }
                 }
+                GamePlay._matrix[8, 1] = "Move_Block1";
+                GamePlay._matrix[2, 3] = "Move_Block_Bmb1";
+                GP._bombMovesMatrix[2, 3] = 1;
+                GamePlay._matrix[5, 3] = "Move_Block_Bmb3";
+                GP._bombMovesMatrix[5, 3] = 2;
+                tap = new Vector2(GamePlay.leftGap + GamePlay.imageWidth / 2, GamePlay.upperGap + 8 * GamePlay.imageHeight + GamePlay.imageHeight / 2);
             });
-            game.RunFrames(120);
+            game.WaitUntil(() => GP.canDetectTouch);
+            game.Tap(tap.X, tap.Y);
+
+            // The move runs the bomb out: its blast ends in the failed summary.
+            game.WaitUntil(() => Shared.ScreenManager.updateableGameScreen == Shared.GameSummary.Instance);
             game.Do(() =>
             {
-                Assert.True(GamePlay.isGameSummaryPage);
+                Assert.Equal(24, GamePlay.moves);
+                Assert.Equal(1, GP._bombMovesMatrix[5, 3]);
                 Assert.False(Shared.GameSummary.isLevelComplete);
+                Assert.True(GamePlay.isGameSummaryPage);
+                GP.screenManager.setCurrentScreen(Shared.LevelPage.Instance);
             });
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using DBHelper;
+using Microsoft.Xna.Framework;
 using Shared;
 using Xunit;
 
@@ -11,7 +12,7 @@ namespace Toy_Blast.Tests
     /// board's tools bar (slot i centred at 40 + 80 * i, 705) and the first commit's pop-ups.
     /// </summary>
     [Collection("Game")]
-    public class PowerTests
+    public class PowerTests : IDisposable
     {
         readonly GameFixture game;
 
@@ -25,6 +26,12 @@ namespace Toy_Blast.Tests
             get { return GamePlay.Instance; }
         }
 
+        /// <summary>Each test leaves the game on the level page, where the fixture started it.</summary>
+        public void Dispose()
+        {
+            game.Do(() => ScreenManager._instance.setCurrentScreen(LevelPage.Instance, false));
+        }
+
         /// <summary>
         /// Opens the level's panel on the level page, lets the test choose there, presses Play and
         /// waits for the board to take taps.
@@ -34,6 +41,7 @@ namespace Toy_Blast.Tests
             game.Do(() =>
             {
                 ScreenManager._instance.setCurrentScreen(LevelPage.Instance, false);
+                LevelPage.Instance.calculateLevel = level;
                 typeof(LevelPage).GetMethod("Call_Play_Screen", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(LevelPage.Instance, new object[] { level });
                 onPanel();
             });
@@ -85,7 +93,7 @@ namespace Toy_Blast.Tests
         public void ColorChangerGivesTheTappedCubeAnotherColourAndIsSpent()
         {
             StartLevel(1, () => { });
-            Microsoft.Xna.Framework.Point cell = game.Do(() =>
+            Point cell = game.Do(() =>
             {
                 GP.is_power_active[4] = true;
                 MainPage._power_count[4] = 2;
@@ -95,7 +103,7 @@ namespace Toy_Blast.Tests
                     {
                         if (GamePlay._matrix[i, j].StartsWith("Move_Block") && GamePlay._matrix[i, j].Length == 11)
                         {
-                            return new Microsoft.Xna.Framework.Point(i, j);
+                            return new Point(i, j);
                         }
                     }
                 }

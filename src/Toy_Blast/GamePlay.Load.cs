@@ -97,10 +97,10 @@ namespace Toy_Blast
                                "Move_Crab", "Box_Teddy", "Move_Duck", "Chicken", "Pearl", "Tube", "Move_Shell", "Move_Horizontal_Blast",
                                "Move_Vertical_Blast", "Move_Cat_Close", "Move_Cat_Open", "Move_Chocolate_Egg", "Move_Easter_Egg", "Move_Duck_No",
                                "Move_Duck_Yes", "Move_Gum", "Move_Thief_Pig", "Move_Pumpkin_One", "Move_Pumpkin_Two", "Move_Pumpkin_Three",
-                               "Move_Soap", "Move_Teddy", "Move_Teddy_Box", "Move_Ufo_One", "Fixed_Beach", "Fixed_Bomb_Blast", "Fixed_Bowling",
+                               "Move_Soap", "Move_Teddy", "Move_Teddy_Box", "Move_Ufo_One", "Fixed_Beach", "Fixed_Bomb_Blast",
                                "Fixed_Brick_Layer_One", "Fixed_Brick_Layer_Two", "Fixed_Brick_Layer_Three", "Fixed_Brick_Layer_Four",
                                "Fixed_Cage_Ice", "Fixed_Crab", "Fixed_Easter_Egg", "Fixed_Horizontal_Blast", "Fixed_Igloo", "Fixed_Pig_Bank",
-                               "Fixed_Pumpkin_One", "Fixed_Ring", "Fixed_Rotor", "Fixed_Stack", "Fixed_Thief_Pig", "Fixed_Vertical_Blast" };
+                               "Fixed_Pumpkin_One", "Fixed_Thief_Pig", "Fixed_Vertical_Blast" };
             foreach (string name in names)
             {
                 _image_mapping_data[name] = new ImageMappingData(name, 13, 0.5f);

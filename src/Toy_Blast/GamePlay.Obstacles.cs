@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Toy_Blast.Code_Files;
 using Toy_Blast.Code_Files.Fixed_Items;
 
 namespace Toy_Blast

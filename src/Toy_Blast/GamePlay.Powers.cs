@@ -193,7 +193,7 @@ namespace Toy_Blast
                 return false;
             }
             AudioManager.PlaySound(tool == crystal ? "crystal" : "hammer");
-            Array.Clear(_is_adjacent_touch, 0, _is_adjacent_touch.Length);
+            Array.Clear(_is_adjacent_touch);
             foreach (Point cell in cells)
             {
                 _listOfMatchedBlock.Add(new Block(cell.X, cell.Y));
@@ -311,20 +311,15 @@ namespace Toy_Blast
             moves = 5;
             is_user_rewarded = true;
             canDetectTouch = true;
-            panda_game.Initialize();
             screenManager.swapScreen();
         }
 
         /// <summary>
-        /// Both offers declined (or Back on either pop-up): back to the board, which fails the
-        /// level.
+        /// Both offers declined, or Back on either pop-up: the level fails (FailedGame closes the
+        /// pop-up first).
         /// </summary>
         public void UserClosedVideoWithoutReward()
         {
-            if (ScreenManager.fadedGameScreen == this)
-            {
-                screenManager.swapScreen();
-            }
             FailedGame();
         }
     }

@@ -136,14 +136,18 @@ namespace Toy_Blast
         }
 
         /// <summary>
-        /// Loads the level GamePlay.levelNumber again, as the level panel does, and starts it with
-        /// a clear score, nothing moving and the obstacles and boosters set up.
+        /// Starts level GamePlay.levelNumber with a clear score, nothing moving and the obstacles
+        /// and boosters set up. Play on the level panel shows the level the panel loaded (with the
+        /// goals it showed); a retry loads it again as the panel does.
         /// </summary>
         public override void ReInitialize()
         {
-            _list_of_target.Clear();
-            Initialize();
-            LevelMatrix.Instance.Level(valid_levels[levelNumber - 1]);
+            if (!LevelPage.camefromLevelPage)
+            {
+                _list_of_target.Clear();
+                Initialize();
+                LevelMatrix.Instance.Level(valid_levels[levelNumber - 1]);
+            }
             _fall_offset = new float[rows, cols];
 
             _listOfCollect.Clear();
@@ -224,6 +228,7 @@ namespace Toy_Blast
                     _listOfMatchedBlock[i].Update(i);
             }
             Obstacles_Update(gameTime);
+            Powers_Update(gameTime);
 
             if (!is_game_over)
                 UpdateBoard();

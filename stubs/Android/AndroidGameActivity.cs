@@ -8,11 +8,17 @@ namespace Microsoft.Xna.Framework
         private Game game;
 
         /// <summary>
-        /// Makes the game the activity's content and attaches the device to it.
+        /// Makes the game the activity's content and attaches the device to it. As on a phone, the
+        /// game's back buffer is the whole screen (a window of the screen's size: a desktop's
+        /// full-screen mode switch to the phone's size is not wanted here).
         /// </summary>
         public void SetContentView(Game game)
         {
             this.game = game;
+            GraphicsDeviceManager graphics = (GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager));
+            graphics.IsFullScreen = false;
+            graphics.PreferredBackBufferWidth = Graphics.GraphicsAdapter.DefaultAdapter.CurrentDisplayMode.Width;
+            graphics.PreferredBackBufferHeight = Graphics.GraphicsAdapter.DefaultAdapter.CurrentDisplayMode.Height;
             game.Components.Add(new global::Host.Device(game));
         }
 

@@ -1,7 +1,7 @@
 namespace Shared.Helpers
 {
     /// <summary>
-    /// Which review prompt is due, from the launch count.
+    /// Which review prompt is due, from the launch count. None, the default, prompts nothing.
     /// </summary>
-    public enum FeedbackState { FirstReview, SecondReview, ThirdReview, FourthReview, FIFTHReview }
+    public enum FeedbackState { None, FirstReview, SecondReview, ThirdReview, FourthReview, FIFTHReview }
 }
