@@ -72,6 +72,7 @@ namespace Toy_Blast
             _skeletonData["tuto_bear"] = new Spine.SkeletonData("tuto_bear", "idle", "happy", "help", "point", "wave");
             _skeletonData["dog"] = new Spine.SkeletonData("dog", "idle", "run", "happy");
             _skeletonData["panda"] = new Spine.SkeletonData("panda", "walk", "happy");
+            panda_game = new GamePets("panda");
             SplashScreen.progressvalue = 80;
 
             // AudioManager registers each of these as name1..name3 (colored_brick only as 1).

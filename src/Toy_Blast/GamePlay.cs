@@ -43,6 +43,7 @@ namespace Toy_Blast
         public string[] _timer_bomb_moves_color;
         public float scale_for_orientation = 1f;
         public Penguin_Rescue.SpineAnimation _video_ad;
+        /// <summary>The panda beside the score; it starts over with each level and each moves bought.</summary>
         public GamePets panda_game;
 
         #endregion
@@ -133,6 +134,7 @@ namespace Toy_Blast
         public override void LoadContent()
         {
             particle_sheet = LoadAsset<Texture2D>("particle");
+            panda_game = new GamePets("panda");
         }
 
         /// <summary>
@@ -183,6 +185,7 @@ namespace Toy_Blast
             is_move_spent = false;
             is_out_of_moves = false;
 
+            panda_game.Initialize();
             Obstacles_Setup();
             Powers_Setup();
         }
@@ -213,6 +216,7 @@ namespace Toy_Blast
             }
             for (int i = 0; i < _list_of_target.Count; i++)
                 _list_of_target[i].Update();
+            panda_game.Update((float)gameTime.ElapsedGameTime.TotalMilliseconds);
 
             // A rocket clears the blocks of its line as it reaches them, so the queued blocks wait
             // while any rocket flies.
@@ -785,6 +789,7 @@ namespace Toy_Blast
                 spriteBatch.Draw(LevelPage.star[0], new Vector2(310 + k * bar_total_width / 3, 98), null, starCount >= k ? Color.White : Color.Gray * 0.6f, 0f, new Vector2(LevelPage.star[0].Width / 2, LevelPage.star[0].Height / 2), 0.25f, SpriteEffects.None, 0f);
             }
 
+            panda_game.Draw(spriteBatch, 440, 155);
             for (int i = 0; i < _listOfSpineAnimations.Count; i++)
                 _listOfSpineAnimations[i].Draw(spriteBatch, screenManager);
             for (int i = 0; i < _listOfCollect.Count; i++)
