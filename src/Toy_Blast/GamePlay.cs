@@ -134,7 +134,6 @@ namespace Toy_Blast
         public override void LoadContent()
         {
             particle_sheet = LoadAsset<Texture2D>("particle");
-            panda_game = new GamePets("panda");
         }
 
         /// <summary>
@@ -781,7 +780,7 @@ namespace Toy_Blast
             }
             spriteBatch.DrawString(gameFont, "Moves", new Vector2(195, 30), Color.White, 0f, new Vector2(0, 0), 0.6f, SpriteEffects.None, 0f);
             DrawNumber(moves + "", "level_", new Vector2(225 - (moves + "").Length * 10, 95), 0.6f, 25f);
-            spriteBatch.DrawString(gameFont, levelScore + "", new Vector2(310, 30), Color.White, 0f, new Vector2(0, 0), 0.6f, SpriteEffects.None, 0f);
+            spriteBatch.DrawString(gameFont, levelScore + "", new Vector2(310, 55), Color.White, 0f, new Vector2(0, 0), 0.5f, SpriteEffects.None, 0f);
             spriteBatch.Draw(screenManager.blank, Rectangle(310, 90, (int)bar_total_width, 16), Color.Black * 0.5f);
             spriteBatch.Draw(screenManager.blank, Rectangle(310, 90, (int)bar_length, 16), ColorUpdate(255, 200, 0));
             for (int k = 1; k <= 3; k++)

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Shared;
+using Xunit;
+
+namespace Toy_Blast.Tests
+{
+    /// <summary>
+    /// The start through Activity1 to the level map, the hardware Back key on the map and
+    /// dragging the map.
+    /// </summary>
+    [Collection("Game")]
+    public class StartTests : IDisposable
+    {
+        static readonly MethodInfo addTouchEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Static, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) });
+
+        readonly GameFixture game;
+
+        public StartTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        public void Dispose()
+        {
+            game.Do(() => ScreenManager._instance.setCurrentScreen(LevelPage.Instance, false));
+        }
+
+        /// <summary>
+        /// The hardware Back key as the device reports it: one frame of GamePad Back, which
+        /// ScreenManager.Update polls (the device stand-in releases it on the next frame).
+        /// </summary>
+        internal static void PressBack(GameFixture game)
+        {
+            game.Do(() =>
+            {
+                Host.Device device = game.Game.Components.OfType<Host.Device>().Single();
+                object joystick = typeof(Host.Device).GetField("backKeyJoystick", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(device);
+                typeof(Host.Device).GetMethod("SDL_JoystickSetVirtualButton", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { joystick, 4, (byte)1 });
+                typeof(Host.Device).GetField("backPressed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, true);
+            });
+            game.RunFrames(3);
+        }
+
+        [Fact]
+        public void StartThroughActivity1FillsTheSplashBarAndOpensTheLevelPage()
+        {
+            Assert.IsType<Start>(game.Game);
+            Assert.Same(Activity1._instance, ScreenManager._instance._activiy);
+            // The splash was shown and handed over to the level page once its bar reached 100,
+            // which resets it for a later visit.
+            Assert.Contains(SplashScreen.Instance, ScreenManager.gameScreens);
+            Assert.Equal(0, SplashScreen.progressvalue);
+            Assert.NotNull(GamePlay.Instance.game_elements);
+            Assert.Same(LevelPage.Instance, ScreenManager.updateableGameScreen);
+            Assert.Equal(57, LevelPage.Instance._episode_buttons.Count);
+        }
+
+        [Fact]
+        public void BackOnTheLevelPageAsksToExitAndNoReturnsToTheMap()
+        {
+            TextWriter output = Console.Out;
+            TextReader input = Console.In;
+            StringWriter console = new StringWriter();
+            Console.SetOut(console);
+            Console.SetIn(new StringReader("No\n"));
+            try
+            {
+                game.Do(() => Activity1._instance.Window.DecorView.SystemUiVisibility = 0);
+                PressBack(game);
+                // No's handler makes the game full screen again.
+                game.WaitUntil(() => Activity1._instance.Window.DecorView.SystemUiVisibility != 0);
+
+                Assert.Contains("[dialog] Do you want to exit ?", game.Do(() => console.ToString()));
+                Assert.Contains("Yes | No", game.Do(() => console.ToString()));
+                game.RunFrames(3);
+                Assert.Same(LevelPage.Instance, ScreenManager.updateableGameScreen);
+                Assert.Null(ScreenManager.fadedGameScreen);
+            }
+            finally
+            {
+                Console.SetOut(output);
+                Console.SetIn(input);
+            }
+        }
+
+        /// <summary>A finger pressed at (240, from), moved in steps to (240, to) and lifted.</summary>
+        void Drag(float from, float to)
+        {
+            game.Do(() => addTouchEvent.Invoke(null, new object[] { 8, TouchLocationState.Pressed, new Vector2(240, from) }));
+            for (int i = 1; i <= 6; i++)
+            {
+                Vector2 position = new Vector2(240, from + (to - from) * i / 6);
+                game.Do(() => addTouchEvent.Invoke(null, new object[] { 8, TouchLocationState.Moved, position }));
+            }
+            game.Do(() => addTouchEvent.Invoke(null, new object[] { 8, TouchLocationState.Released, new Vector2(240, to) }));
+            game.RunFrames(1);
+        }
+
+        [Fact]
+        public void DragScrollsTheMapAndItSettlesWithinItsBounds()
+        {
+            LevelPage page = LevelPage.Instance;
+            // The map as it is shown: a screen built later while the map is current (GameSummary
+            // when reward coins land, Coin.cs:91) switches the touch panel to taps only.
+            game.Do(() => ScreenManager._instance.setCurrentScreen(page, false));
+            float bottom = game.Do(() => (float)typeof(LevelPage).GetField("down_boundary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page));
+            float start = game.Do(() => page.CurrentYCord);
+
+            // Dragging up moves the map up by the drag.
+            Drag(700, 300);
+            float moved = game.Do(() => page.CurrentYCord);
+            Assert.Equal(start - 400, moved);
+
+            // Dragging down past the top overshoots by at most 30 and eases back to 0.
+            Drag(100, 750);
+            Assert.InRange(game.Do(() => page.CurrentYCord), 0, 30);
+            game.WaitUntil(() => page.CurrentYCord == 0);
+
+            // The same at the bottom of the map.
+            game.Do(() => page.CurrentYCord = bottom + 100);
+            Drag(750, 100);
+            Assert.InRange(game.Do(() => page.CurrentYCord), bottom - 30, bottom);
+            game.WaitUntil(() => page.CurrentYCord == bottom);
+        }
+    }
+}
