@@ -177,5 +177,23 @@ namespace Toy_Blast.Tests
             Assert.False(GameSummary.isLevelComplete);
             Assert.Equal(150, MainPage.TotalCoins);
         }
+
+        [Fact]
+        public void AfterTheCoinsAreDeclinedAVideoGivesMoves()
+        {
+            StartLevel(1, () => { });
+            game.Do(() =>
+            {
+                MainPage.TotalCoins = 150;
+                GP.Powers_OutOfMoves();
+            });
+
+            TapUntil(445, 215, () => ScreenManager.updateableGameScreen == RewardVideoPopUp.Instance);
+            game.WaitUntil(() => ScreenManager._instance.IsRewardLoaded());
+            TapUntil(240, 529, () => ScreenManager.updateableGameScreen == GP);
+
+            Assert.Equal(5, GamePlay.moves);
+            Assert.Equal(150, MainPage.TotalCoins);
+        }
     }
 }
