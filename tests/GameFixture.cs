@@ -122,6 +122,7 @@ namespace Toy_Blast.Tests
 
         public void Dispose()
         {
+            Directory.Delete(Home, true);
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Shared;
 using Xunit;
 
 namespace Toy_Blast.Tests
@@ -11,13 +12,19 @@ namespace Toy_Blast.Tests
     /// own (Obstacles_Setup, Obstacles_AfterMove, Obstacles_AfterBoardSettled).
     /// </summary>
     [Collection("Game")]
-    public class ObstacleTests
+    public class ObstacleTests : IDisposable
     {
         readonly GameFixture game;
 
         public ObstacleTests(GameFixture game)
         {
             this.game = game;
+        }
+
+        /// <summary>Each test ends on the level map, where the other tests start.</summary>
+        public void Dispose()
+        {
+            game.Do(() => ScreenManager._instance.setCurrentScreen(LevelPage.Instance, false));
         }
 
         static GamePlay GP

@@ -79,7 +79,7 @@ namespace Toy_Blast.Tests
             game.WaitUntil(() => console.ToString().Contains("[dialog] Not Purchased"));
             Assert.Equal(coins, game.Do(() => MainPage.TotalCoins));
 
-            CrossInAppBilling.SetPurchaseForTest("400_coins");
+            game.Do(() => CrossInAppBilling.SetPurchaseForTest("400_coins"));
             game.Tap(row.X, row.Y);
             game.WaitUntil(() => console.ToString().Contains("[dialog] Purchase Successfull."));
             Assert.Equal(coins + 400, game.Do(() => MainPage.TotalCoins));

@@ -36,13 +36,7 @@ namespace Toy_Blast.Tests
         /// </summary>
         internal static void PressBack(GameFixture game)
         {
-            game.Do(() =>
-            {
-                Host.Device device = game.Game.Components.OfType<Host.Device>().Single();
-                object joystick = typeof(Host.Device).GetField("backKeyJoystick", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(device);
-                typeof(Host.Device).GetMethod("SDL_JoystickSetVirtualButton", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { joystick, 4, (byte)1 });
-                typeof(Host.Device).GetField("backPressed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, true);
-            });
+            game.Do(() => game.Game.Components.OfType<Host.Device>().Single().PressBack());
             game.RunFrames(3);
         }
 

@@ -92,16 +92,37 @@ namespace Host
             bool escape = Keyboard.GetState().IsKeyDown(Keys.Escape);
             if (backPressed)
             {
-                SDL_JoystickSetVirtualButton(backKeyJoystick, BackButton, 0);
+                SetBackButton(0);
                 backPressed = false;
             }
             else if (escape && !escapeDown)
             {
-                SDL_JoystickSetVirtualButton(backKeyJoystick, BackButton, 1);
-                backPressed = true;
+                PressBack();
             }
             escapeDown = escape;
         }
+
+        /// <summary>
+        /// Presses the Back key for one frame.
+        /// </summary>
+        internal void PressBack()
+        {
+            SetBackButton(1);
+            backPressed = true;
+        }
+
+        /// <summary>
+        /// SDL publishes a virtual button's state when the joystick is updated; doing it at once
+        /// keeps a press and its release apart when several updates run in one frame.
+        /// </summary>
+        private void SetBackButton(byte value)
+        {
+            SDL_JoystickSetVirtualButton(backKeyJoystick, BackButton, value);
+            SDL_JoystickUpdate();
+        }
+
+        [DllImport("SDL2")]
+        private static extern void SDL_JoystickUpdate();
 
         [DllImport("SDL2")]
         private static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
