@@ -166,7 +166,7 @@ namespace Toy_Blast.Tests
         }
 
         [Fact]
-        public void FixedItemsClaimTheHitsAndDoTheirWorkWhenTheMoveIsDone()
+        public void FixedItemsClaimTheHitsAndDoTheirWorkWhenTheBoardSettles()
         {
             game.Do(() =>
             {
@@ -182,7 +182,7 @@ namespace Toy_Blast.Tests
                 Assert.Equal(12, Count(n => n.StartsWith("Fixed_Egg") || n.StartsWith("Fixed_Washer") || n.StartsWith("Fixed_Canon")));
                 Assert.Equal(4, GP._list_of_matrix_update.Count);
 
-                GP.Obstacles_AfterMove();
+                GP.Obstacles_AfterBoardSettled();
                 Assert.Empty(GP._list_of_matrix_update);
                 Assert.Equal(1, GP._Bubble_matrix.Cast<bool>().Count(b => b));
                 Assert.Equal(1, Count(n => n == "Move_Beach"));
@@ -192,7 +192,7 @@ namespace Toy_Blast.Tests
                 for (int move = 0; move < 5; move++)
                 {
                     Hit(1, 1);
-                    GP.Obstacles_AfterMove();
+                    GP.Obstacles_AfterBoardSettled();
                 }
                 while (GP._xml_animations_to_complete.Count > 0)
                 {

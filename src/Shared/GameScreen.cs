@@ -125,11 +125,9 @@ namespace Shared
             set
             {
                 gestureType = value;
-                // The touch panel reports the gestures of the screen being shown; a screen made
-                // while another is shown (GameSummary, by a coin landing on the map) keeps its own
-                // until setCurrentScreen shows it.
-                if (ScreenManager.updateableGameScreen == this)
-                    TouchPanel.EnabledGestures = value;
+                // Setting the gesture type also switches which gestures the touch panel reports
+                // for the whole app.
+                TouchPanel.EnabledGestures = value;
             }
         }
         /// <summary>

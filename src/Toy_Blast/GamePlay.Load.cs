@@ -52,8 +52,8 @@ namespace Toy_Blast
             _blocks_color = new string[] { "Blue", "Green", "Yellow", "Red", "Orange", "Purple" };
             _timer_bomb_moves_color = new string[] { "blue", "green", "yellow", "red", "orange", "purple" };
 
-            // No skeleton files are shipped: each skeleton is made by name with the animations its
-            // users play by name or by index.
+            // No skeleton files are shipped: each skeleton the game builds is made by name with the
+            // animations it plays by name or by index.
             _skeletonData["lihe"] = new Spine.SkeletonData("lihe", "idle");
             _skeletonData["lihe2"] = new Spine.SkeletonData("lihe2", "idle");
             _skeletonData["logo"] = new Spine.SkeletonData("logo", "idle");
@@ -62,17 +62,10 @@ namespace Toy_Blast
             {
                 _skeletonData[color] = new Spine.SkeletonData(color, color);
             }
-            _skeletonData["helperPersonageMonkey"] = new Spine.SkeletonData("helperPersonageMonkey", "idle", "happy", "help", "happy_bubble");
-            _skeletonData["helperPersonagePenguin"] = new Spine.SkeletonData("helperPersonagePenguin", "idle", "happy", "help", "happy_bubble");
-            _skeletonData["helperPersonageCat"] = new Spine.SkeletonData("helperPersonageCat", "idle", "happy", "help", "happy_bubbles");
-            _skeletonData["helperPersonageRabbit"] = new Spine.SkeletonData("helperPersonageRabbit", "idle", "happy", "help", "happy_bubbles");
-            _skeletonData["winAnim"] = new Spine.SkeletonData("winAnim", "win");
-            _skeletonData["ui_tuto_hand"] = new Spine.SkeletonData("ui_tuto_hand", "tap");
-            _skeletonData["jiaose1"] = new Spine.SkeletonData("jiaose1", "idle", "happy", "uizhuangtai_1");
-            _skeletonData["tuto_bear"] = new Spine.SkeletonData("tuto_bear", "idle", "happy", "help", "point", "wave");
-            _skeletonData["dog"] = new Spine.SkeletonData("dog", "idle", "run", "happy");
             _skeletonData["panda"] = new Spine.SkeletonData("panda", "walk", "happy");
             panda_game = new GamePets("panda");
+            // The summary's backdrop, which PowerAddScreen draws too.
+            GameSummary.Instance.gameSummaryImage = LoadAsset<Texture2D>("gameSummary");
             SplashScreen.progressvalue = 80;
 
             // AudioManager registers each of these as name1..name3 (colored_brick only as 1).
@@ -116,6 +109,15 @@ namespace Toy_Blast
                     _image_mapping_data[family + i] = new ImageMappingData(family + i, 13, 0.5f);
                 }
             }
+            // A caged piece is drawn as its cage.
+            foreach (string family in new string[] { "Fixed_Cage", "Fixed_Jar", "Fixed_Color" })
+            {
+                for (int i = 1; i <= 6; i++)
+                {
+                    _image_mapping_data[family + i] = new ImageMappingData("Cage", 13, 0.5f);
+                }
+            }
+            _image_mapping_data["Fixed_Toy_Three"] = new ImageMappingData("Cage", 13, 0.5f);
             _image_mapping_data["Move_Beach"] = new ImageMappingData("Beach_Ball", 13, 0.5f);
             _image_mapping_data["Shell"] = new ImageMappingData("Shell_Colored", 13, 0.5f);
         }

@@ -20,6 +20,12 @@ namespace Toy_Blast
         bool is_bomb_exploding;
 
         /// <summary>
+        /// Frames the board waits after a group beside a rotor, so a leaf's bounce (0.5 s) ends
+        /// and a full rotor counts its goal before the moves are judged.
+        /// </summary>
+        int rotor_wait;
+
+        /// <summary>
         /// Moves a timer bomb starts with when the level gives it none (_bombMovesMatrix -1).
         /// </summary>
         const int timer_bomb_moves = 10;
@@ -100,17 +106,11 @@ namespace Toy_Blast
         }
 
         /// <summary>
-        /// Runs once for each move spent, after the tap's hits: the fixed items do the work their
-        /// hits queued, timer bombs count down, and ice spreads when none was broken.
+        /// Runs once for each move spent, after the tap's hits: timer bombs count down, and ice
+        /// spreads when none was broken.
         /// </summary>
         internal void Obstacles_AfterMove()
         {
-            for (int i = 0; i < _list_of_matrix_update.Count; i++)
-            {
-                _list_of_matrix_update[i].Update();
-            }
-            _list_of_matrix_update.Clear();
-
             // A move that met every goal wins the level, so no bomb goes off in it.
             if (!is_bomb_exploding && !_list_of_target.TrueForAll(t => t.Target_count == 0))
             {
@@ -146,7 +146,6 @@ namespace Toy_Blast
         void Obstacles_SpreadIce()
         {
             List<Point> _cells = new List<Point>();
-            Point[] _sides = { new Point(-1, 0), new Point(1, 0), new Point(0, -1), new Point(0, 1) };
             for (int i = 0; i < _listOfIce.Count; i++)
             {
                 for (int k = 0; k < _sides.Length; k++)
@@ -169,14 +168,22 @@ namespace Toy_Blast
         }
 
         /// <summary>
-        /// Runs when nothing falls or flies; true when it changed the board. Toys (and the
+        /// Runs when nothing falls or flies; true when it changed the board (or waits on a rotor).
+        /// The fixed items' queued work runs; toys (and the
         /// gingerbread man and teddy box, which no hit clears either) that reached the lowest cell
         /// of their column leave the board and count toward their goal; stacks may be hit again;
         /// timer bombs that fell in get their moves.
         /// </summary>
         internal bool Obstacles_AfterBoardSettled()
         {
-            bool changed = false;
+            bool changed = rotor_wait > 0 || _list_of_matrix_update.Count > 0;
+
+            // The fixed items do the work their hits queued, by a move or a tool.
+            for (int i = 0; i < _list_of_matrix_update.Count; i++)
+            {
+                _list_of_matrix_update[i].Update();
+            }
+            _list_of_matrix_update.Clear();
 
             for (int i = 0; i < _listOfStack.Count; i++)
             {
@@ -224,6 +231,14 @@ namespace Toy_Blast
         internal void Obstacles_Matched(int row, int col, string name)
         {
             string color = name[name.Length - 1] + "";
+            for (int k = 0; k < _sides.Length; k++)
+            {
+                int r = row + _sides[k].X, c = col + _sides[k].Y;
+                if (r >= 0 && r < rows && c >= 0 && c < cols && _matrix[r, c] == "Fixed_Rotor")
+                {
+                    rotor_wait = 20;
+                }
+            }
             for (int i = 0; i < _listOfRotor.Count; i++)
             {
                 _listOfRotor[i].CheckForAdjacentColor(row - 1, col, color, name);
@@ -235,6 +250,10 @@ namespace Toy_Blast
 
         internal void Obstacles_Update(GameTime gameTime)
         {
+            if (rotor_wait > 0)
+            {
+                rotor_wait--;
+            }
             for (int i = 0; i < _listOfRotor.Count; i++)
             {
                 if (_listOfRotor[i].Update(screenManager.tweenManager))

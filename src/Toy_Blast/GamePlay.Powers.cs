@@ -79,7 +79,7 @@ namespace Toy_Blast
                 _free_power_string = powers[ran.Next(0, powers.Length)];
                 is_free_power = true;
                 ScreenManager.free_coins = true;
-                screenManager.ShowRewardedVideo();
+                ((Android.App.Activity)screenManager._activiy).RunOnUiThread(screenManager.ShowRewardedVideo);
                 return true;
             }
 
@@ -213,19 +213,11 @@ namespace Toy_Blast
         {
             is_user_rewarded = false;
             canGoFurther = false;
-            // BuyScreen takes its 100 coins without looking at the balance.
-            if (MainPage.TotalCoins >= 100)
-            {
-                screenManager.setCurrentScreen(BuyScreen.Instance, true);
-            }
-            else
-            {
-                screenManager.setCurrentScreen(RewardVideoPopUp.Instance, true);
-            }
+            screenManager.setCurrentScreen(BuyScreen.Instance, true);
         }
 
         /// <summary>
-        /// Runs first in every Update of the board: after BuyScreen's close the video is offered.
+        /// Runs in every Update of the board: after BuyScreen's close the video is offered.
         /// </summary>
         internal void Powers_Update(GameTime gameTime)
         {

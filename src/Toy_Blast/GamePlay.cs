@@ -748,7 +748,7 @@ namespace Toy_Blast
                         continue;
                     spriteBatch.Draw(screenManager.blank, Rectangle(leftGap + j * imageWidth + 1, upperGap + i * imageHeight + 1, imageWidth - 2, imageHeight - 2), Color.White * 0.2f);
                     // A colour blast is drawn as its collected image; pieces of more than one
-                    // cell (and caged ones) have no entry and are drawn by their own objects.
+                    // cell have no entry and are drawn by their own objects.
                     ImageMappingData data;
                     if (_image_mapping_data.TryGetValue(name.StartsWith("Move_Color") ? "Move_Color_Blast_" + name[name.Length - 1] : name, out data))
                     {

@@ -152,7 +152,6 @@ namespace Toy_Blast
 
         public override void LoadContent()
         {
-            GameSummary.Instance.gameSummaryImage = LoadAsset<Texture2D>("gameSummary");
         }
 
         public override void ReInitialize()
