@@ -299,6 +299,8 @@ namespace Toy_Blast.Tests
                 Frames(60);
                 Assert.Equal("Fixed_Rotor", GamePlay._matrix[0, 1]);
                 GP.Obstacles_Matched(0, 0, "Move_Block3");
+                // The board waits for the last leaf to land before it judges the moves.
+                Assert.True(GP.Obstacles_AfterBoardSettled());
                 Frames(60);
                 Assert.Equal("Blank", GamePlay._matrix[0, 1]);
                 Assert.Equal(0, Left("Four_Colored_Rotor"));
