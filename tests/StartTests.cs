@@ -1,9 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Input.Touch;
 using Shared;
 using Xunit;
 
@@ -16,8 +16,6 @@ namespace Toy_Blast.Tests
     [Collection("Game")]
     public class StartTests : IDisposable
     {
-        static readonly MethodInfo addTouchEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Static, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) });
-
         readonly GameFixture game;
 
         public StartTests(GameFixture game)
@@ -82,17 +80,25 @@ namespace Toy_Blast.Tests
             }
         }
 
-        /// <summary>A finger pressed at (240, from), moved in steps to (240, to) and lifted.</summary>
+        /// <summary>
+        /// The mouse pressed at (240, from) of the window, moved in steps to (240, to) and
+        /// released, by xdotool, so that it reaches the map through the device as a user's drag does.
+        /// </summary>
         void Drag(float from, float to)
         {
-            game.Do(() => addTouchEvent.Invoke(null, new object[] { 8, TouchLocationState.Pressed, new Vector2(240, from) }));
+            Point window = game.Do(() => game.Game.Window.ClientBounds.Location);
+            Xdotool("mousemove " + (window.X + 240) + " " + (window.Y + from) + " mousedown 1");
             for (int i = 1; i <= 6; i++)
             {
-                Vector2 position = new Vector2(240, from + (to - from) * i / 6);
-                game.Do(() => addTouchEvent.Invoke(null, new object[] { 8, TouchLocationState.Moved, position }));
+                Xdotool("mousemove " + (window.X + 240) + " " + (int)(window.Y + from + (to - from) * i / 6));
             }
-            game.Do(() => addTouchEvent.Invoke(null, new object[] { 8, TouchLocationState.Released, new Vector2(240, to) }));
-            game.RunFrames(1);
+            Xdotool("mouseup 1");
+        }
+
+        void Xdotool(string arguments)
+        {
+            Process.Start("xdotool", arguments).WaitForExit();
+            game.RunFrames(2);
         }
 
         [Fact]

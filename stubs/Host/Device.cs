@@ -60,7 +60,11 @@ namespace Host
         private void FeedMouse()
         {
             MouseState mouse = Mouse.GetState();
-            Vector2 position = new Vector2(mouse.X, mouse.Y);
+            // MonoGame's mouse keeps the press point while the button is held (seen under Xvfb);
+            // SDL's mouse state for the window follows the pointer.
+            int x, y;
+            SDL_GetMouseState(out x, out y);
+            Vector2 position = new Vector2(x, y);
             bool down = mouse.LeftButton == ButtonState.Pressed;
             if (down && !fingerDown)
             {
@@ -120,6 +124,9 @@ namespace Host
             SDL_JoystickSetVirtualButton(backKeyJoystick, BackButton, value);
             SDL_JoystickUpdate();
         }
+
+        [DllImport("SDL2")]
+        private static extern uint SDL_GetMouseState(out int x, out int y);
 
         [DllImport("SDL2")]
         private static extern void SDL_JoystickUpdate();
