@@ -185,6 +185,38 @@ namespace Toy_Blast.Tests
         }
 
         [Fact]
+        public void AWinLeftWithHomeKeepsItsStarsAndTheSameWinAgainPaysNothing()
+        {
+            // The highest open level, never won yet, played on level 1's board.
+            int level = game.Do(() => MainPage.LevelNumber);
+            Action win = () =>
+            {
+                Open("1 1 . . . . . .", "1 1 1 1 1 1 1 1");
+                game.Do(() => GamePlay.levelNumber = level);
+                game.Tap(65, 615);
+                game.WaitUntil(() => Screen == GameSummary.Instance, 60);
+            };
+            win();
+            int stars = game.Do(() => GamePlay.levelStar);
+            int coins = game.Do(() => MainPage.TotalCoins);
+
+            // Home, once the summary has slid in.
+            game.RunFrames(90);
+            game.Tap(407, 190);
+            game.WaitUntil(() => Screen == LevelPage.Instance, 30);
+            Assert.Equal(stars, game.Do(() => MainPage.Instance.adventure_starList_[level - 1]));
+
+            win();
+            game.Do(() =>
+            {
+                Assert.Equal(stars, GamePlay.levelStar);
+                Assert.Equal(0, GameSummary.coin_given);
+                Assert.Equal(coins, MainPage.TotalCoins);
+                Assert.Single(new DBHelper.DatabaseHelperClass().ReadLevelInformation(), row => row.Level == level + "");
+            });
+        }
+
+        [Fact]
         public void RunningOutOfMovesLosesWhenTheOffersAreDeclinedAndRetryStartsAgain()
         {
             Open("1 1 . . . . . .");

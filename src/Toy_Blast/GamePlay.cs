@@ -699,8 +699,9 @@ namespace Toy_Blast
 
         /// <summary>
         /// Stores the result as GameSummary, LevelPage and MainPage read it (at least one star; a
-        /// first clear opens the next level; coin_given is the stars gained, added to the coins)
-        /// and opens the summary over the board.
+        /// first clear opens the next level; coin_given is the stars gained, added to the coins;
+        /// the level's best stars are kept in memory however the summary is left, not only by
+        /// Next's fly-in) and opens the summary over the board.
         /// </summary>
         void Win()
         {
@@ -712,6 +713,7 @@ namespace Toy_Blast
                 MainPage.LevelNumber++;
             MainPage.TotalCoins += GameSummary.coin_given;
             MainPage.storeCoinForLevel();
+            MainPage.Instance.adventure_starList_[levelNumber - 1] = Math.Max(levelStar, MainPage.Instance.adventure_starList_[levelNumber - 1]);
             MainPage.storeLevelAndTotalScore(2, MainPage.TotalCoins);
             GameSummary.isLevelComplete = true;
             isGameSummaryPage = true;
