@@ -117,7 +117,8 @@ namespace Toy_Blast.Tests
                 GP.Obstacles_Setup();
                 int[] all = { 0, 0, 0, 1, 0, 2, 0, 3, 1, 0, 1, 1, 1, 2, 1, 3 };
 
-                Hit(all);
+                // A pass that reaches the caged ice and the caged egg twice opens only their cages.
+                Hit(all.Concat(new[] { 0, 1, 1, 0 }).ToArray());
                 Assert.Equal(new[] { "Fixed_Brick_Layer_One", "Fixed_Ice", "Move_Pumpkin_Two", "Move_Cat_Open", "Move_Easter_Egg", "Move_Ufo_Two", "Move_Fly3", "Move_Jar2" }, GamePlay._matrix.Cast<string>());
                 Assert.Equal(0, Left("Cage"));
                 Assert.True(GP._ufo_matrix[1, 1]);
@@ -162,6 +163,15 @@ namespace Toy_Blast.Tests
                 Assert.Equal(0, Left("Bowling_Pin"));
                 Assert.Empty(GP._listOfBowling);
                 Assert.Equal(12, Count(n => n == "Blank"));
+
+                // A pin thrown at 80 degrees with the launch velocity of 1 drifts cos 80 to the
+                // right each frame.
+                ProjectileMotion pin = new ProjectileMotion("Bowling_Pin", 100, 500, 1, 80, 5);
+                for (int frame = 0; frame < 10; frame++)
+                {
+                    pin.Update();
+                }
+                Assert.InRange(pin.currX, 101.7f, 101.8f);
             });
         }
 

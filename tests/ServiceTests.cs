@@ -63,6 +63,18 @@ namespace Toy_Blast.Tests
             Assert.False(ScreenManager.free_coins);
             // The landed coins leave the map draggable.
             Assert.Equal(LevelPage.Instance.myGestureType, game.Do(() => Microsoft.Xna.Framework.Input.Touch.TouchPanel.EnabledGestures));
+
+            // A rewarded video that the viewer skipped gives nothing.
+            game.Do(() =>
+            {
+                ScreenManager.free_coins = true;
+                Com.Unity3d.Ads.Android.UnityAds.SetZone("rewardedVideo");
+                UnityAdListener listener = new UnityAdListener();
+                listener.OnVideoCompleted("", true);
+                listener.OnHide();
+            });
+            Assert.Equal(coins + 10, game.Do(() => MainPage.TotalCoins));
+            Assert.False(ScreenManager.free_coins);
         }
 
         [Fact]

@@ -427,7 +427,7 @@ namespace Shared
 
         public void OnVideoCompleted(string p0, bool p1)
         {
-            if (UnityAds.Zone == "rewardedVideo")
+            if (UnityAds.Zone == "rewardedVideo" && !p1)
             {
                 ScreenManager._instance.Reward_User("unity");                
             }

@@ -131,8 +131,8 @@ namespace Shared
 
             LoadSound("wrong_piece", "wrong_piece", contentManager);
             LoadSound("colored_brick", "colored_brick1", contentManager);
-            LoadSound("colored_brick", "colored_brick1", contentManager);
-            LoadSound("colored_brick", "colored_brick1", contentManager);
+            LoadSound("colored_brick", "colored_brick2", contentManager);
+            LoadSound("colored_brick", "colored_brick3", contentManager);
             LoadSound("cool", "achieve0", contentManager);
             LoadSound("amazing", "achieve1", contentManager);
             LoadSound("exciting", "achieve2", contentManager);

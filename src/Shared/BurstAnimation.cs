@@ -49,7 +49,7 @@ namespace Shared
             float angle = 0;
             float angularVelocity = 0;
             float size = scale * MainPage.ran.Next(20);
-            int ttl = MainPage.ran.Next(10, 50);
+            int ttl = MainPage.ran.Next(10, maxTTL);
 
             return new Particle(LevelPage.star[0], position, velocity, angle, angularVelocity, color, size, ttl);
         }

@@ -25,6 +25,7 @@ namespace Shared
         public PetRun(string index,float x, float y)
         {
             this._position = new Vector2(x, y);
+            this.Toy_Name = index;
            
 
 

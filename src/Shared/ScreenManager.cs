@@ -665,6 +665,8 @@ namespace Shared
 
         protected override void UnloadContent()
         {
+            t?.Dispose();
+            t = null;
             base.UnloadContent();
         }
 

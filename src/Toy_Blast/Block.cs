@@ -314,7 +314,7 @@ namespace Toy_Blast
                             }            
                             else if(_name == "Fixed_Gum")
                             {
-                                GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect("gum", new Vector2(GamePlay.leftGap + Col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + Row * GamePlay.imageHeight + GamePlay.imageHeight / 2)));
+                                GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect("gum", new Vector2(GamePlay.leftGap + _col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _row * GamePlay.imageHeight + GamePlay.imageHeight / 2)));
 
                                 if (GamePlay.Instance._max_element_in_board.ContainsKey("Move_Gum"))
                                 {
@@ -423,6 +423,7 @@ namespace Toy_Blast
                                 GamePlay.Instance._listOfCollect.Add(new Collect(_row, _col, pos));
                             }
                             GamePlay.Instance.ice.PlaySound();
+                            GamePlay.Instance._is_adjacent_touch[_row, _col] = true;
 
                             GamePlay.Instance._xml_animations.Add(new Xml_Animation(_row, _col, "iron_cage_explode_animation_", true));
 
@@ -465,6 +466,7 @@ namespace Toy_Blast
                             // The cage comes off first and leaves plain ice, which then needs its
                             // own hit.
                             GamePlay._matrix[_row, _col] = "Fixed_Ice";
+                            GamePlay.Instance._is_adjacent_touch[_row, _col] = true;
                             if (ResourcesToCollect("Cage", out pos))
                             {
                                 GamePlay.Instance._listOfCollect.Add(new Collect(_row, _col, pos));
@@ -513,9 +515,9 @@ namespace Toy_Blast
                         }
                         else if (_name == "Move_Duck_Yes")
                         {
-                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect(1, Row, Col, new int[] { 159, 160, 160, 159, 159, 159, 161 }));
+                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect(1, _row, _col, new int[] { 159, 160, 160, 159, 159, 159, 161 }));
 
-                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect("duck", new Vector2(GamePlay.leftGap + Col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + Row * GamePlay.imageHeight + GamePlay.imageHeight / 2)));
+                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect("duck", new Vector2(GamePlay.leftGap + _col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _row * GamePlay.imageHeight + GamePlay.imageHeight / 2)));
 
                             if (ResourcesToCollect("Move_Duck", out pos))
                             {
@@ -526,7 +528,7 @@ namespace Toy_Blast
                         }               
                         else if(_name == "Move_Gum")
                         {
-                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect("gum", new Vector2(GamePlay.leftGap + Col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + Row * GamePlay.imageHeight + GamePlay.imageHeight / 2)));
+                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect("gum", new Vector2(GamePlay.leftGap + _col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + _row * GamePlay.imageHeight + GamePlay.imageHeight / 2)));
 
                             GamePlay.Instance._is_adjacent_touch[_row, _col] = true;
 

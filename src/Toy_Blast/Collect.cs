@@ -65,7 +65,7 @@ namespace Toy_Blast
                 scale_of_object = Vector2(0, 0);
             }
             tweenObject = new TweenTexture2D(GamePlay.Instance.game_elements, current, scale_of_object, 0, Color.White, _image_name);
-            tweenObject._final_scale = 0;
+            tweenObject._final_scale = default_image_scale;
 
             canMove = true;
 

@@ -72,7 +72,7 @@ namespace Toy_Blast
             ice = new AudioEffect("ice", 3);
             web = new AudioEffect("web", 3);
             brick = new AudioEffect("bricks", 3);
-            colored_brick = new AudioEffect("colored_brick", 1);
+            colored_brick = new AudioEffect("colored_brick", 3);
 
             LoadImageMapping();
             SplashScreen.progressvalue = 100;

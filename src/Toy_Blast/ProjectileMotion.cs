@@ -45,6 +45,7 @@ namespace Toy_Blast
         {
             this.tex = inTexture;
             this.vel = velocity;
+            this.power = velocity;
             this.angle = angle;
             this.x = initialX;
             this.y = initialY;
@@ -82,13 +83,13 @@ namespace Toy_Blast
         public void projectile_loop()
         {
             this.counter++;
-            this.position.X = (int)(this.currX + this.velocity_x);
+            this.position.X = this.currX + this.velocity_x;
             // Screen y grows downward, so subtracting a positive velocity_y moves the piece up.
-            this.position.Y = (int)(this.currY - this.velocity_y);
+            this.position.Y = this.currY - this.velocity_y;
             this.currX = this.position.X;
             this.currY = this.position.Y;
-            // Constant pull of 1.5 per frame. Starting at 0.05, after 10 frames velocity_y is
-            // -14.95, so the piece falls about 15 px per frame.
+            // Constant pull of 1.5 per frame. Launched straight up at 1, after 10 frames
+            // velocity_y is -14, so the piece falls about 14 px per frame.
             this.velocity_y -= 1.5f;
             if (this.position.Y >= 1000f)
             {
@@ -108,7 +109,8 @@ namespace Toy_Blast
         {
             this.currX = x;
             this.currY = y;
-            // Degrees to radians. For example, 90 gives velocity_x near 0 and velocity_y = 0.05.
+            // Degrees to radians. For example, 90 gives velocity_x near 0 and velocity_y = power,
+            // the launch velocity.
             this.theta1 = (Math.PI * this.angle) / 180.0;
             this.Scale_x = (float)Math.Cos(this.theta1);
             this.Scale_y = (float)Math.Sin(this.theta1);

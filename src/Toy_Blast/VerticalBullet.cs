@@ -192,6 +192,7 @@ namespace Toy_Blast
                 else
                 {
                     _smoke_positions.RemoveAt(i);
+                    i--;
                 }
             }
         }

@@ -64,6 +64,7 @@ namespace Shared.Helpers
         /// </summary>
         private void LoadState()
         {
+            _state = FeedbackState.None;
             try
             {
                 _launchCount = MainPage.settingArray[3];
@@ -77,7 +78,7 @@ namespace Shared.Helpers
                 {
                     _launchCount = _launchCount + 1;
                     // Prompts only when the count equals 10, 20, 30, 40 or 50 exactly. Other
-                    // counts leave _state unchanged, and there are no prompts after 50.
+                    // counts give no prompt, and there are no prompts after 50.
                     if (_launchCount == FIRST_COUNT)
                     {
                         _state = FeedbackState.FirstReview;
