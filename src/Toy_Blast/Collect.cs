@@ -260,7 +260,10 @@ namespace Toy_Blast
                     _smoke_positions[i] = temp;
                 }
                 else
+                {
                     _smoke_positions.RemoveAt(i);
+                    i--;
+                }
             }
         }
 
