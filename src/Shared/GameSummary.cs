@@ -182,16 +182,11 @@ namespace Shared
 
         public override void Draw(GameTime gameTime)
         {
-            bool completeValue = true;
             // A 90% black overlay dims the game board behind the dialog.
             spriteBatch.Draw(this.screenManager.blank, this.Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.9f);
-            bool flag = GameSummary.isLevelComplete;
-            if (flag)
+            if (GameSummary.isLevelComplete)
             {
-                if (flag == completeValue)
-                {
-                    this.DrawCompleteAlertScreen();
-                }
+                this.DrawCompleteAlertScreen();
             }
             else
             {
@@ -223,25 +218,25 @@ namespace Shared
 		
         private void DrawFailedAlertScreen()
         {
-            this.spriteBatch.Draw(GamePlay.Instance.dialog, Vector2(_tweenObject.Location.X + (Device_Width / 2), Device_Height / 2), new Rectangle?(GamePlay._sprites["game_30"]._source), Color.White, 0f, GamePlay._sprites["game_30"].center, 1f, SpriteEffects.None, 0f);
+            this.spriteBatch.Draw(GamePlay.Instance.dialog, Vector2(_tweenObject.Location.X + (Device_Width / 2), Device_Height / 2), GamePlay._sprites["game_30"]._source, Color.White, 0f, GamePlay._sprites["game_30"].center, 1f, SpriteEffects.None, 0f);
             string text = string.Concat(GamePlay.levelNumber);
             this.DrawNumber(text, "level_", this.Vector2(255f, 183f) + this._tweenObject.Location, 0.575f, 22f);
             Vector2 _Location = _tweenObject.Location;
             // This centres a row of 75-unit slots, one per level goal. Integer division applies
-            // before the cast. For example, width 480 with 3 goals gives (480 - 225) / 2 = 127.
-            float num = (float)((Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2);
-            for (int num2 = 0; num2 < GamePlay.Instance._list_of_target.Count; num2++)
+            // before the conversion to float. For example, width 480 with 3 goals gives (480 - 225) / 2 = 127.
+            float start_point = (Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2;
+            for (int i = 0; i < GamePlay.Instance._list_of_target.Count; i++)
             {
-                GamePlay.Instance._list_of_target[num2].Draw(this.spriteBatch, this.Vector2(num + (float)(num2 * 75), 445f) + _Location, 1.1f);
+                GamePlay.Instance._list_of_target[i].Draw(this.spriteBatch, this.Vector2(start_point + i * 75, 445f) + _Location, 1.1f);
                 // A goal with a count above 0 gets the game_8 mark and a finished goal gets
                 // game_9. The mark sits 62 units right and 28 down from the goal icon.
-                if (GamePlay.Instance._list_of_target[num2].Level_display_count > 0)
+                if (GamePlay.Instance._list_of_target[i].Level_display_count > 0)
                 {
-                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(num + (float)(num2 * 75), 473f) + base.Vector2(62f, 0f) + _Location, new Rectangle?(GamePlay._sprites["game_8"]._source), Color.White, 0f, GamePlay._sprites["game_8"].center, 0.75f, SpriteEffects.None, 0f);
+                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(start_point + i * 75, 473f) + base.Vector2(62f, 0f) + _Location, GamePlay._sprites["game_8"]._source, Color.White, 0f, GamePlay._sprites["game_8"].center, 0.75f, SpriteEffects.None, 0f);
                 }
                 else
                 {
-                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(num + (float)(num2 * 75), 473f) + base.Vector2(62f, 0f) + _Location, new Rectangle?(GamePlay._sprites["game_9"]._source), Color.White, 0f, GamePlay._sprites["game_9"].center, 0.75f, SpriteEffects.None, 0f);
+                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(start_point + i * 75, 473f) + base.Vector2(62f, 0f) + _Location, GamePlay._sprites["game_9"]._source, Color.White, 0f, GamePlay._sprites["game_9"].center, 0.75f, SpriteEffects.None, 0f);
                 }
             }
         }
@@ -252,7 +247,7 @@ namespace Shared
             // These orientation offsets are fixed at 10 and 0 by UpdateConfiguration.
             int _extra_y_gap = y_extra_gap_orientation;
             int _extra_x_gap = x_extra_gap_orientation;
-            this.spriteBatch.Draw(GamePlay.Instance.dialog, Vector2(_tweenObject.Location.X + (Device_Width / 2), Device_Height / 2), new Rectangle?(GamePlay._sprites["asset_23"]._source), Color.White, 0f, GamePlay._sprites["asset_23"].center, 0.9013f, SpriteEffects.None, 0f);
+            this.spriteBatch.Draw(GamePlay.Instance.dialog, Vector2(_tweenObject.Location.X + (Device_Width / 2), Device_Height / 2), GamePlay._sprites["asset_23"]._source, Color.White, 0f, GamePlay._sprites["asset_23"].center, 0.9013f, SpriteEffects.None, 0f);
             
             string text = string.Concat(GamePlay.levelNumber);
             this.DrawNumber(text, "level_", this.Vector2(250f, 178f) + this._tweenObject.Location, 0.575f, 22f);
@@ -260,23 +255,23 @@ namespace Shared
             spriteBatch.DrawString(gameFont, string.Concat(GamePlay.levelScore), Vector2(this._tweenObject.Location.X + 140f + _extra_x_gap + 110, Initial_YGap + 220 + _extra_y_gap), this.ColorUpdate(202, 42, 57, 255), 0f, this.Vector2(0f, 0f), 0.65f, SpriteEffects.None, 0f);
 
             Vector2 _Location = _tweenObject.Location;
-            float num = (float)((Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2);
-            for (int num2 = 0; num2 < GamePlay.Instance._list_of_target.Count; num2++)
+            float start_point = (Device_Width - GamePlay.Instance._list_of_target.Count * 75) / 2;
+            for (int i = 0; i < GamePlay.Instance._list_of_target.Count; i++)
             {
-                GamePlay.Instance._list_of_target[num2].Draw(this.spriteBatch, this.Vector2(num + (float)(num2 * 75), 435f) + _Location, 1.1f);
-                if (GamePlay.Instance._list_of_target[num2].Level_display_count > 0)
+                GamePlay.Instance._list_of_target[i].Draw(this.spriteBatch, this.Vector2(start_point + i * 75, 435f) + _Location, 1.1f);
+                if (GamePlay.Instance._list_of_target[i].Level_display_count > 0)
                 {
-                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(num + (float)(num2 * 75), 463f) + base.Vector2(62f, 0f) + _Location, new Rectangle?(GamePlay._sprites["game_8"]._source), Color.White, 0f, GamePlay._sprites["game_8"].center, 0.75f, SpriteEffects.None, 0f);
+                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(start_point + i * 75, 463f) + base.Vector2(62f, 0f) + _Location, GamePlay._sprites["game_8"]._source, Color.White, 0f, GamePlay._sprites["game_8"].center, 0.75f, SpriteEffects.None, 0f);
                 }
                 else
                 {
-                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(num + (float)(num2 * 75), 463f) + base.Vector2(62f, 0f) + _Location, new Rectangle?(GamePlay._sprites["game_9"]._source), Color.White, 0f, GamePlay._sprites["game_9"].center, 0.75f, SpriteEffects.None, 0f);
+                    this.spriteBatch.Draw(GamePlay.Instance.game_assets, base.Vector2(start_point + i * 75, 463f) + base.Vector2(62f, 0f) + _Location, GamePlay._sprites["game_9"]._source, Color.White, 0f, GamePlay._sprites["game_9"].center, 0.75f, SpriteEffects.None, 0f);
                 }
             }
             // Only earned stars are drawn, and they follow the dialog's tween offset.
-            for (int num4 = 0; num4 < this.starCount; num4++)
+            for (int i = 0; i < this.starCount; i++)
             {
-                this._stars[num4].Draw(this.spriteBatch, _tweenObject.Location);
+                this._stars[i].Draw(this.spriteBatch, _tweenObject.Location);
             }
         }
 

@@ -71,7 +71,7 @@ namespace Shared
             _stars[1] = new TweenTexture2D(level_asset, new Vector2(240, 600), new Vector2(0f, 0f), 0, Color.White, "level_page_16");
             _stars[2] = new TweenTexture2D(level_asset, new Vector2(400, 620), new Vector2(0f, 0f), MathHelper.ToRadians(20), Color.White, "level_page_16");
 
-            int temp = 0;
+            int episode = 0;
             // This runs only once, so later calls to Initialize keep the existing open and
             // complete state.
             if (_episode_buttons.Count == 0)
@@ -80,15 +80,15 @@ namespace Shared
                 // An episode is open if its first level is at most LevelNumber.
                 for (int i = 1; i <= Max_Level; i += 20)
                 {
-                    temp++;
+                    episode++;
                     if (i <= MainPage.LevelNumber)
                     {
-                        _episode_buttons.Add(new LevelPageButton() { is_episode_open = true, is_expand = false, is_episode_complete = false, episode_num = temp, y_gap = 0 });
+                        _episode_buttons.Add(new LevelPageButton() { is_episode_open = true, is_expand = false, is_episode_complete = false, episode_num = episode, y_gap = 0 });
 
                     }
                     else
                     {
-                        _episode_buttons.Add(new LevelPageButton() { is_episode_open = false, is_expand = false, is_episode_complete = false, episode_num = temp, y_gap = 0 });
+                        _episode_buttons.Add(new LevelPageButton() { is_episode_open = false, is_expand = false, is_episode_complete = false, episode_num = episode, y_gap = 0 });
                     }
                 }
             }
@@ -371,12 +371,12 @@ namespace Shared
         {
             if (isChestRewardShow)
             {
-                spriteBatch.Draw(level_asset, new Rectangle(0, 0, Device_Width, Device_Height), new Nullable<Rectangle>(GamePlay._sprites["level_page_15"]._source), Color.White);
+                spriteBatch.Draw(level_asset, new Rectangle(0, 0, Device_Width, Device_Height), GamePlay._sprites["level_page_15"]._source, Color.White);
                 for (int i = _chest_reward.Length - 1; i >= 0; i--)
                 {
-                    spriteBatch.Draw(level_asset, _chest_reward[i].Location, new Nullable<Rectangle>(GamePlay._sprites["level_page_4"]._source), Color.White, 0, GamePlay._sprites["level_page_4"].center, 0.7f, SpriteEffects.None, 0);
+                    spriteBatch.Draw(level_asset, _chest_reward[i].Location, GamePlay._sprites["level_page_4"]._source, Color.White, 0, GamePlay._sprites["level_page_4"].center, 0.7f, SpriteEffects.None, 0);
                     spriteBatch.DrawString(gameFont, text_reward[i], _chest_reward[i].Location + new Vector2(0, -60), ColorUpdate(79, 47, 43, 255), 0, new Vector2(gameFont.MeasureString(text_reward[i]).X / 2, gameFont.MeasureString(text_reward[i]).Y / 2), 0.45f, SpriteEffects.None, 0f);
-                    spriteBatch.Draw(GamePlay.Instance.game_elements, _chest_reward[i].Location + new Vector2(0, 15), new Nullable<Rectangle>(GamePlay._sprites["power" + _source_string[i]]._source), Color.White, GamePlay._sprites["power" + _source_string[i]].angle, GamePlay._sprites["power" + _source_string[i]].center, 0.75f, SpriteEffects.None, 0);
+                    spriteBatch.Draw(GamePlay.Instance.game_elements, _chest_reward[i].Location + new Vector2(0, 15), GamePlay._sprites["power" + _source_string[i]]._source, Color.White, GamePlay._sprites["power" + _source_string[i]].angle, GamePlay._sprites["power" + _source_string[i]].center, 0.75f, SpriteEffects.None, 0);
                     str = _reward_count[i] + "";
                     DrawNumberWithPlus(str, "reward_", _chest_reward[i].Location + new Vector2(30 - str.Length * 9, 50), 0.45f, 18);
                 }
@@ -451,10 +451,10 @@ namespace Shared
 
             for (int i = 0; i < default_file.Length; i++)
             {
-                PList list1 = new PList();
-                list1.Load(default_file[i]);
+                PList plist = new PList();
+                plist.Load(default_file[i]);
 
-                pobs = (PList)list1["frames"];
+                pobs = (PList)plist["frames"];
                 foreach (var item in pobs)
                 {
                     var key = item.Key.Replace(".png", "");
@@ -481,10 +481,10 @@ namespace Shared
             PList list = new PList();
             PList pobs = new PList();
 
-            PList list1 = new PList();
-            list1.Load(xml_file);
+            PList plist = new PList();
+            plist.Load(xml_file);
 
-            pobs = (PList)list1["frames"];
+            pobs = (PList)plist["frames"];
             foreach (var item in pobs)
             {
                 var key = item.Key.Replace(".png", "");
@@ -506,10 +506,10 @@ namespace Shared
 
             for (int i = 0; i < _Current_xml.Length; i++)
             {
-                PList list1 = new PList();
-                list1.Load(_Current_xml[i]);
+                PList plist = new PList();
+                plist.Load(_Current_xml[i]);
 
-                pobs = (PList)list1["frames"];
+                pobs = (PList)plist["frames"];
                 foreach (var item in pobs)
                 {
                     var key = item.Key.Replace(".png", "");
@@ -539,36 +539,36 @@ namespace Shared
 
             DrawButtons();
 
-            spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2, 40), new Nullable<Rectangle>(GamePlay._sprites["level_page_5"]._source), Color.White, 0, GamePlay._sprites["level_page_5"].center, new Vector2(1f), SpriteEffects.None, 0);
-            spriteBatch.Draw(level_asset, new Rectangle(5, 3, 60, 60), new Nullable<Rectangle>(GamePlay._sprites["main_4"]._source), Color.White);
-            spriteBatch.Draw(level_asset, new Rectangle(85, 3, 60, 60), new Nullable<Rectangle>(GamePlay._sprites["main_" + MainPage.settingArray[0]]._source), Color.White);
-            spriteBatch.Draw(level_asset, new Rectangle(165, 3, 60, 60), new Nullable<Rectangle>(GamePlay._sprites["main_" + (2 + MainPage.settingArray[1])]._source), Color.White);
+            spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2, 40), GamePlay._sprites["level_page_5"]._source, Color.White, 0, GamePlay._sprites["level_page_5"].center, new Vector2(1f), SpriteEffects.None, 0);
+            spriteBatch.Draw(level_asset, new Rectangle(5, 3, 60, 60), GamePlay._sprites["main_4"]._source, Color.White);
+            spriteBatch.Draw(level_asset, new Rectangle(85, 3, 60, 60), GamePlay._sprites["main_" + MainPage.settingArray[0]]._source, Color.White);
+            spriteBatch.Draw(level_asset, new Rectangle(165, 3, 60, 60), GamePlay._sprites["main_" + (2 + MainPage.settingArray[1])]._source, Color.White);
 
-            spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2, 750), new Nullable<Rectangle>(GamePlay._sprites["level_bottom"]._source), Color.White, 0, GamePlay._sprites["level_bottom"].center, new Vector2(1f), SpriteEffects.None, 0);
+            spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2, 750), GamePlay._sprites["level_bottom"]._source, Color.White, 0, GamePlay._sprites["level_bottom"].center, new Vector2(1f), SpriteEffects.None, 0);
 
 
             if (isStarChestOpen)
             {
-                spriteBatch.Draw(level_asset, new Vector2(95, 740), new Nullable<Rectangle>(new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X, GamePlay._sprites["star_chest_bar_back"]._source.Y, 144, GamePlay._sprites["star_chest_bar_back"]._source.Height)), Color.White);
-                spriteBatch.Draw(level_asset, new Vector2(249, 740), new Nullable<Rectangle>(new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X + 144, GamePlay._sprites["star_chest_bar_back"]._source.Y, 205, GamePlay._sprites["star_chest_bar_back"]._source.Height)), Color.White);
-                spriteBatch.Draw(level_asset, new Vector2(253.5f, 744), new Nullable<Rectangle>(new Rectangle(GamePlay._sprites["star_chest_bar"]._source.X, GamePlay._sprites["star_chest_bar"]._source.Y, (int)(GamePlay._sprites["star_chest_bar"]._source.Width), GamePlay._sprites["star_chest_bar"]._source.Height)), Color.White);
-                spriteBatch.Draw(level_asset, new Vector2(325, 746), new Nullable<Rectangle>(GamePlay._sprites["open_label"]._source), Color.White);
-                spriteBatch.Draw(level_asset, new Vector2(260, 756), new Nullable<Rectangle>(GamePlay._sprites["level_page_16"]._source), Color.White, 0, GamePlay._sprites["level_page_16"].center, 1.2f, SpriteEffects.None, 0);
+                spriteBatch.Draw(level_asset, new Vector2(95, 740), new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X, GamePlay._sprites["star_chest_bar_back"]._source.Y, 144, GamePlay._sprites["star_chest_bar_back"]._source.Height), Color.White);
+                spriteBatch.Draw(level_asset, new Vector2(249, 740), new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X + 144, GamePlay._sprites["star_chest_bar_back"]._source.Y, 205, GamePlay._sprites["star_chest_bar_back"]._source.Height), Color.White);
+                spriteBatch.Draw(level_asset, new Vector2(253.5f, 744), new Rectangle(GamePlay._sprites["star_chest_bar"]._source.X, GamePlay._sprites["star_chest_bar"]._source.Y, GamePlay._sprites["star_chest_bar"]._source.Width, GamePlay._sprites["star_chest_bar"]._source.Height), Color.White);
+                spriteBatch.Draw(level_asset, new Vector2(325, 746), GamePlay._sprites["open_label"]._source, Color.White);
+                spriteBatch.Draw(level_asset, new Vector2(260, 756), GamePlay._sprites["level_page_16"]._source, Color.White, 0, GamePlay._sprites["level_page_16"].center, 1.2f, SpriteEffects.None, 0);
 
-                spriteBatch.Draw(level_asset, new Vector2(455, 757) + gift_box_effect.Location, new Nullable<Rectangle>(GamePlay._sprites["gift_box"]._source), Color.White, 0, GamePlay._sprites["gift_box"].center, 0.6f, SpriteEffects.None, 0);
+                spriteBatch.Draw(level_asset, new Vector2(455, 757) + gift_box_effect.Location, GamePlay._sprites["gift_box"]._source, Color.White, 0, GamePlay._sprites["gift_box"].center, 0.6f, SpriteEffects.None, 0);
 
             }
             else
             {
-                spriteBatch.Draw(level_asset, new Vector2(95, 740), new Nullable<Rectangle>(new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X, GamePlay._sprites["star_chest_bar_back"]._source.Y, 144, GamePlay._sprites["star_chest_bar_back"]._source.Height)), Color.White);
-                spriteBatch.Draw(level_asset, new Vector2(249, 740), new Nullable<Rectangle>(new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X + 144, GamePlay._sprites["star_chest_bar_back"]._source.Y, 205, GamePlay._sprites["star_chest_bar_back"]._source.Height)), Color.White);
+                spriteBatch.Draw(level_asset, new Vector2(95, 740), new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X, GamePlay._sprites["star_chest_bar_back"]._source.Y, 144, GamePlay._sprites["star_chest_bar_back"]._source.Height), Color.White);
+                spriteBatch.Draw(level_asset, new Vector2(249, 740), new Rectangle(GamePlay._sprites["star_chest_bar_back"]._source.X + 144, GamePlay._sprites["star_chest_bar_back"]._source.Y, 205, GamePlay._sprites["star_chest_bar_back"]._source.Height), Color.White);
                 // Bar width is 4.4 px per star. At 45 stars that is 198 px, which stays inside the
                 // 205 px right part of the bar background.
-                spriteBatch.Draw(level_asset, new Vector2(253.5f, 744), new Nullable<Rectangle>(new Rectangle(GamePlay._sprites["star_chest_bar"]._source.X, GamePlay._sprites["star_chest_bar"]._source.Y, (int)(collected_star * 4.4f), GamePlay._sprites["star_chest_bar"]._source.Height)), Color.White);
+                spriteBatch.Draw(level_asset, new Vector2(253.5f, 744), new Rectangle(GamePlay._sprites["star_chest_bar"]._source.X, GamePlay._sprites["star_chest_bar"]._source.Y, (int)(collected_star * 4.4f), GamePlay._sprites["star_chest_bar"]._source.Height), Color.White);
                 spriteBatch.DrawString(gameFont, collected_star + "/45", new Vector2(335, 760), Color.White, 0, new Vector2(gameFont.MeasureString(collected_star + "/45").X / 2, gameFont.MeasureString(collected_star + "/45").Y / 2), 0.4f, SpriteEffects.None, 0);
 
-                spriteBatch.Draw(level_asset, new Vector2(260, 756), new Nullable<Rectangle>(GamePlay._sprites["level_page_16"]._source), Color.White, 0, GamePlay._sprites["level_page_16"].center, 1.2f, SpriteEffects.None, 0);
-                spriteBatch.Draw(level_asset, new Vector2(455, 757), new Nullable<Rectangle>(GamePlay._sprites["gift_box"]._source), Color.White, 0, GamePlay._sprites["gift_box"].center, 0.6f, SpriteEffects.None, 0);
+                spriteBatch.Draw(level_asset, new Vector2(260, 756), GamePlay._sprites["level_page_16"]._source, Color.White, 0, GamePlay._sprites["level_page_16"].center, 1.2f, SpriteEffects.None, 0);
+                spriteBatch.Draw(level_asset, new Vector2(455, 757), GamePlay._sprites["gift_box"]._source, Color.White, 0, GamePlay._sprites["gift_box"].center, 0.6f, SpriteEffects.None, 0);
             }
 
             for (int i = 0; i < box_effect.Count; i++)
@@ -591,7 +591,7 @@ namespace Shared
             }
             else
             {
-                spriteBatch.Draw(level_asset, new Vector2(46, 753), new Nullable<Rectangle>(GamePlay._sprites["lock_free_coins"]._source), Color.White, 0, GamePlay._sprites["lock_free_coins"].center, 1f, SpriteEffects.None, 0);
+                spriteBatch.Draw(level_asset, new Vector2(46, 753), GamePlay._sprites["lock_free_coins"]._source, Color.White, 0, GamePlay._sprites["lock_free_coins"].center, 1f, SpriteEffects.None, 0);
             }
 
             if (isPlayScreen)
@@ -628,7 +628,7 @@ namespace Shared
         {
             {
                 spriteBatch.Draw(screenManager.blank, new Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.8f);
-                spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2 - 5, Device_Height / 2 + 38) + _tweenObject.Location, new Nullable<Rectangle>(GamePlay._sprites["level_page_10"]._source), Color.White, 0, GamePlay._sprites["level_page_10"].center, new Vector2(0.85f), SpriteEffects.None, 0f);
+                spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2 - 5, Device_Height / 2 + 38) + _tweenObject.Location, GamePlay._sprites["level_page_10"]._source, Color.White, 0, GamePlay._sprites["level_page_10"].center, new Vector2(0.85f), SpriteEffects.None, 0f);
 
                 Vector2 temp_poss = new Vector2(0, 30);
 
@@ -639,12 +639,12 @@ namespace Shared
                 {
                     if (is_active_power[i])
                     {
-                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + temp_poss, new Nullable<Rectangle>(GamePlay._sprites["level_page_2"]._source), Color.White, 0, GamePlay._sprites["level_page_2"].center, 0.6f, SpriteEffects.None, 0f);
-                        spriteBatch.Draw(GamePlay.Instance.game_elements, new Vector2(158 + i * 95 - 15, 467) + temp_poss, new Nullable<Rectangle>(GamePlay._sprites[power_list[i]]._source), Color.White, GamePlay._sprites[power_list[i]].angle, GamePlay._sprites[power_list[i]].center, blast_scale[i], SpriteEffects.None, 0);
+                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + temp_poss, GamePlay._sprites["level_page_2"]._source, Color.White, 0, GamePlay._sprites["level_page_2"].center, 0.6f, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(GamePlay.Instance.game_elements, new Vector2(158 + i * 95 - 15, 467) + temp_poss, GamePlay._sprites[power_list[i]]._source, Color.White, GamePlay._sprites[power_list[i]].angle, GamePlay._sprites[power_list[i]].center, blast_scale[i], SpriteEffects.None, 0);
 
                         if (selected_power[i])
                         {
-                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(168 + i * 95, 480) + temp_poss, new Nullable<Rectangle>(GamePlay._sprites["assets_9"]._source), Color.White, 0, GamePlay._sprites["assets_9"].center, 0.65f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(168 + i * 95, 480) + temp_poss, GamePlay._sprites["assets_9"]._source, Color.White, 0, GamePlay._sprites["assets_9"].center, 0.65f, SpriteEffects.None, 0);
                         }
                         else if (_power_count[i] > 0)
                         {
@@ -653,25 +653,25 @@ namespace Shared
                         }
                         else
                         {
-                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(180 + i * 95 - 15, 490) + temp_poss, new Nullable<Rectangle>(GamePlay._sprites["assets_7"]._source), Color.White, 0, GamePlay._sprites["assets_7"].center, 0.65f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(180 + i * 95 - 15, 490) + temp_poss, GamePlay._sprites["assets_7"]._source, Color.White, 0, GamePlay._sprites["assets_7"].center, 0.65f, SpriteEffects.None, 0);
                         }
                     }
                     else
                     {
-                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + temp_poss, new Nullable<Rectangle>(GamePlay._sprites["level_page_14"]._source), Color.White, 0, GamePlay._sprites["level_page_14"].center, 0.6f, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + temp_poss, GamePlay._sprites["level_page_14"]._source, Color.White, 0, GamePlay._sprites["level_page_14"].center, 0.6f, SpriteEffects.None, 0f);
                     }
                 }
 
                 int width1 = (int)(GamePlay._sprites["game_5"]._source.Width * 0.6f);
                 int height1 = (int)(GamePlay._sprites["game_5"]._source.Height * 0.6f);
 
-                spriteBatch.Draw(GamePlay.Instance.dialog, new Rectangle((Device_Width - width1) / 2, 545, width1, height1), new Nullable<Rectangle>(GamePlay._sprites["game_5"]._source), Color.White);
+                spriteBatch.Draw(GamePlay.Instance.dialog, new Rectangle((Device_Width - width1) / 2, 545, width1, height1), GamePlay._sprites["game_5"]._source, Color.White);
 
-                string[] text1 = "You can start the level with#these powerful boosters!".Split('#');
+                string[] help_lines = "You can start the level with#these powerful boosters!".Split('#');
 
-                for (int i = 0; i < text1.Length; i++)
+                for (int i = 0; i < help_lines.Length; i++)
                 {
-                    spriteBatch.DrawString(gameFont, text1[i], new Vector2((Device_Width - 0.45f * gameFont.MeasureString(text1[i]).X) / 2, 510 + (height1 - text1.Length * 20) / 2 + i * 25), ColorUpdate(79, 47, 43, 255), 0, new Vector2(0, 0), 0.45f, SpriteEffects.None, 0f);
+                    spriteBatch.DrawString(gameFont, help_lines[i], new Vector2((Device_Width - 0.45f * gameFont.MeasureString(help_lines[i]).X) / 2, 510 + (height1 - help_lines.Length * 20) / 2 + i * 25), ColorUpdate(79, 47, 43, 255), 0, new Vector2(0, 0), 0.45f, SpriteEffects.None, 0f);
                 }
             }
         }
@@ -950,7 +950,7 @@ namespace Shared
             {
                 spriteBatch.Draw(screenManager.blank, new Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.8f);
 
-                spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2, Device_Height / 2) + _tweenObject.Location, new Nullable<Rectangle>(GamePlay._sprites["level_page_0"]._source), Color.White, 0, GamePlay._sprites["level_page_0"].center, new Vector2(0.8425f, 0.8425f), SpriteEffects.None, 0f);
+                spriteBatch.Draw(level_asset, new Vector2(Device_Width / 2, Device_Height / 2) + _tweenObject.Location, GamePlay._sprites["level_page_0"]._source, Color.White, 0, GamePlay._sprites["level_page_0"].center, new Vector2(0.8425f, 0.8425f), SpriteEffects.None, 0f);
 
                 str = calculateLevel + "";
                 DrawNumber(str, "level_", new Vector2(255, 175) + _tweenObject.Location, 0.55f, 25f);
@@ -997,13 +997,13 @@ namespace Shared
                 {
                     if (is_active_power[i])
                     {
-                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + position, new Nullable<Rectangle>(GamePlay._sprites["level_page_2"]._source), Color.White, 0, GamePlay._sprites["level_page_2"].center, 0.6f + scale, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + position, GamePlay._sprites["level_page_2"]._source, Color.White, 0, GamePlay._sprites["level_page_2"].center, 0.6f + scale, SpriteEffects.None, 0f);
 
-                        spriteBatch.Draw(GamePlay.Instance.game_elements, new Vector2(158 + i * 95 - 15, 467) + position, new Nullable<Rectangle>(GamePlay._sprites[power_list[i]]._source), Color.White, GamePlay._sprites[power_list[i]].angle, GamePlay._sprites[power_list[i]].center, blast_scale[i] + scale, SpriteEffects.None, 0);
+                        spriteBatch.Draw(GamePlay.Instance.game_elements, new Vector2(158 + i * 95 - 15, 467) + position, GamePlay._sprites[power_list[i]]._source, Color.White, GamePlay._sprites[power_list[i]].angle, GamePlay._sprites[power_list[i]].center, blast_scale[i] + scale, SpriteEffects.None, 0);
 
                         if (selected_power[i])
                         {
-                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(168 + i * 95, 480) + position, new Nullable<Rectangle>(GamePlay._sprites["assets_9"]._source), Color.White, 0, GamePlay._sprites["assets_9"].center, 0.65f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(168 + i * 95, 480) + position, GamePlay._sprites["assets_9"]._source, Color.White, 0, GamePlay._sprites["assets_9"].center, 0.65f, SpriteEffects.None, 0);
                         }
                         else if (_power_count[i] > 0)
                         {
@@ -1014,12 +1014,12 @@ namespace Shared
                         }
                         else
                         {
-                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(180 + i * 95 - 14, 483) + position, new Nullable<Rectangle>(GamePlay._sprites["assets_7"]._source), Color.White, 0, GamePlay._sprites["assets_7"].center, 0.65f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(GamePlay.Instance.game_assets, new Vector2(180 + i * 95 - 14, 483) + position, GamePlay._sprites["assets_7"]._source, Color.White, 0, GamePlay._sprites["assets_7"].center, 0.65f, SpriteEffects.None, 0);
                         }
                     }
                     else
                     {
-                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + position, new Nullable<Rectangle>(GamePlay._sprites["level_page_14"]._source), Color.White, 0, GamePlay._sprites["level_page_14"].center, 0.6f + scale, SpriteEffects.None, 0f);
+                        spriteBatch.Draw(level_asset, new Vector2(158 + i * 95 - 15, 467) + position, GamePlay._sprites["level_page_14"]._source, Color.White, 0, GamePlay._sprites["level_page_14"].center, 0.6f + scale, SpriteEffects.None, 0f);
                     }
                 }
             }
@@ -1201,7 +1201,7 @@ namespace Shared
                 screenManager.Do_full_screen();
             });
 
-            ((Android.App.Activity)screenManager._activiy).RunOnUiThread(() =>
+            screenManager._activiy.RunOnUiThread(() =>
             {
                 alert.Show();
             });
@@ -1474,7 +1474,7 @@ namespace Shared
         {
             // Background images are read directly from Android assets, not through the content
             // pipeline.
-            var stream = ((global::Android.Content.Context)Activity1._instance).Assets.Open(path);
+            var stream = Activity1._instance.Assets.Open(path);
             _backGround = Texture2D.FromStream(screenManager.GraphicsDevice, stream);
             stream.Close();
         }

@@ -155,8 +155,8 @@ namespace Shared
                 spriteBatch.Draw(texture, Rectangle((int)extra_position.X, (int)extra_position.Y, 450, 68), GamePlay._sprites["lock_episode"]._source, Color.White);
             }
 
-            string num = episode_num + "";
-            GamePlay.Instance.DrawNumber(num, "episode_", extra_position + Vector2(152, 32), 0.7f, 17f);
+            string number = episode_num + "";
+            GamePlay.Instance.DrawNumber(number, "episode_", extra_position + Vector2(152, 32), 0.7f, 17f);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Shared
                                 levelButtonPosition.X = start_position.X + 27f + 80 * j;
                                 levelButtonPosition.Y = start_position.Y + 78f + 84 * i;
                                 Rectangle levelButtonBounds = new Rectangle((int)levelButtonPosition.X, (int)levelButtonPosition.Y, button_width, button_height);
-                                if (screenManager.checkPoints(levelButtonBounds, (Vector2)touch_position))
+                                if (screenManager.checkPoints(levelButtonBounds, touch_position))
                                 {
                                     // Returns the level index within the episode (row-major,
                                     // 1-based); the caller adds the episode offset.
@@ -237,16 +237,16 @@ namespace Shared
                     levelButtonPosition.X = start_position.X + 27f + 80 * j;
                     levelButtonPosition.Y = start_position.Y + 78f + 84 * i;
                     // Global level number; episode 2, row 1, column 2 gives 20 + 5 + 3 = 28.
-                    int num = ((episode_num - 1) * 20) + ((5 * i) + j + 1);
+                    int level_number = ((episode_num - 1) * 20) + ((5 * i) + j + 1);
                     // A stored level of 0 is treated as level 1, so the first level is always
                     // playable.
                     if (current_level_num == 0)
                     {
                         current_level_num = 1;
                     }
-                    if (current_level_num >= num)
+                    if (current_level_num >= level_number)
                     {
-                        if (num == current_level_num)
+                        if (level_number == current_level_num)
                         {
                             spriteBatch.Draw(LevelPage.Instance.level_asset, levelButtonPosition + Vector2(button_width / 2, button_height / 2), GamePlay._sprites["unlock_level"]._source, Color.White, 0, GamePlay._sprites["unlock_level"].center, 0.725f, SpriteEffects.None, 0f);
                         }
@@ -254,13 +254,13 @@ namespace Shared
                         {
                             spriteBatch.Draw(LevelPage.Instance.level_asset, levelButtonPosition + Vector2(button_width / 2, button_height / 2), GamePlay._sprites["cleared_level"]._source, Color.White, 0, GamePlay._sprites["cleared_level"].center, 0.725f, SpriteEffects.None, 0f);
                         }
-                        string number = num + "";
+                        string number = level_number + "";
                         GamePlay.Instance.DrawNumber(number, "episode_", levelButtonPosition + Vector2((button_width - (17 * number.Length)) / 2 + 9, 32), 0.7f, 17f);
 
 
                         // The star list is indexed 0-based by global level. Values other than 1 to
                         // 3 draw no stars.
-                        switch (MainPage.Instance.adventure_starList_[num - 1])
+                        switch (MainPage.Instance.adventure_starList_[level_number - 1])
                         {
                             case 1:
                                 spriteBatch.Draw(LevelPage.Instance.level_asset, levelButtonPosition + Vector2(14.5f, button_height - 14), GamePlay._sprites["level_page_16"]._source, Color.White, MathHelper.ToRadians(-20), GamePlay._sprites["level_page_16"].center, 0.74f, SpriteEffects.None, 0f);
@@ -279,7 +279,7 @@ namespace Shared
                     else
                     {
                         spriteBatch.Draw(LevelPage.Instance.level_asset, levelButtonPosition + Vector2(button_width / 2, button_height / 2), GamePlay._sprites["lock_level"]._source, Color.White, 0, GamePlay._sprites["lock_level"].center, 0.725f, SpriteEffects.None, 0f);
-                        string number = num + "";
+                        string number = level_number + "";
                         GamePlay.Instance.DrawNumber(number, "episode_", levelButtonPosition + Vector2((button_width - (17 * number.Length)) / 2 + 5, 32), 0.7f, 17f);
                     }
                 }

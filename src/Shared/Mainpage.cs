@@ -287,8 +287,7 @@ namespace Shared
                     break;
                 case 5:
                     {
-                        int indexValue = settingArray[0];
-                        switch (indexValue)
+                        switch (settingArray[0])
                         {
                             case 0:
                                 {
@@ -307,8 +306,7 @@ namespace Shared
                     break;
                 case 6:
                     {
-                        int indexValue = settingArray[1];
-                        switch (indexValue)
+                        switch (settingArray[1])
                         {
                             case 0:
                                 {
