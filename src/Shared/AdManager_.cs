@@ -60,7 +60,7 @@ namespace Shared
             //Google Reward Video
 
             reward = Android.Gms.Ads.MobileAds.GetRewardedVideoAdInstance(activity);
-            reward.RewardedVideoAdListener = (Android.Gms.Ads.Reward.IRewardedVideoAdListener)activity;
+            reward.RewardedVideoAdListener = activity;
 
 
             //Unity Reward Video

@@ -136,7 +136,7 @@ namespace Shared
                         {
                             if (Convert.ToInt32(_result[3]) != -1)
                             {
-                                ((Activity1) Activity1._instance).RunOnUiThread(() =>
+                                Activity1._instance.RunOnUiThread(() =>
                                 {
                                     screenManager._ads.CreateBannerAd();
                                 });

@@ -193,8 +193,6 @@ namespace Shared
         public void DrawNumber(string myScore, string image_name, Vector2 position, float scale=1f, float gap=15f)
         {
 
-            float _gap = gap;
-
             // The shared _number_show sprite is changed for each digit, so its scale and image are
             // left as the last drawn.
             screenManager._number_show.setScale(scale, scale);
@@ -209,7 +207,7 @@ namespace Shared
 
 
                 spriteBatch.Draw(screenManager._number_show._image,
-                                position + Vector2(counter* _gap, 0),
+                                position + Vector2(counter* gap, 0),
                                 screenManager._number_show.getSource(),
                                 Microsoft.Xna.Framework.Color.White,
                                 screenManager._number_show.getAngle(),
@@ -229,8 +227,6 @@ namespace Shared
         /// </summary>
         public void DrawNumberWithPlus(string myScore, string image_name, Vector2 position, float scale = 1f, float gap = 15f)
         {
-
-            float _gap = gap;
 
             screenManager._number_show.setScale(scale, scale);
 
@@ -255,7 +251,7 @@ namespace Shared
 
 
                 spriteBatch.Draw(screenManager._number_show._image,
-                                position + Vector2((counter+1) * _gap, 0),
+                                position + Vector2((counter+1) * gap, 0),
                                 screenManager._number_show.getSource(),
                                 Microsoft.Xna.Framework.Color.White,
                                 screenManager._number_show.getAngle(),

@@ -144,7 +144,7 @@ namespace Shared
             spriteBatch.Draw(screenManager.blank, Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.7f);
             
 
-            spriteBatch.Draw(GamePlay.Instance.dialog, new Vector2(Device_Width/2,Device_Height/2) + _tweenObject.Location, new Rectangle?(GamePlay._sprites["game_7"]._source), Color.White, 0f, GamePlay._sprites["game_7"].center, 1f, SpriteEffects.None, 0f);
+            spriteBatch.Draw(GamePlay.Instance.dialog, new Vector2(Device_Width/2,Device_Height/2) + _tweenObject.Location, GamePlay._sprites["game_7"]._source, Color.White, 0f, GamePlay._sprites["game_7"].center, 1f, SpriteEffects.None, 0f);
 
             for (int k = 0; k < 3; k++)
             {
@@ -152,10 +152,10 @@ namespace Shared
                 // Buttons are 110 pixels wide with their left edges 130 apart, starting at x = 55.
                 // They grow outward by _scale on every side, so a scale of 4 draws 118 x 118
                 // shifted 4 pixels up and left.
-                spriteBatch.Draw(GamePlay.Instance.game_assets, Rectangle(55 + k * 130 - _scale[k], 360 + (int)_tweenObject.Location.Y - _scale[k], 110 + 2 * _scale[k], 110 + 2 * _scale[k]), new Rectangle?(GamePlay._sprites["assets_" + (31+k)]._source), Color.White);
+                spriteBatch.Draw(GamePlay.Instance.game_assets, Rectangle(55 + k * 130 - _scale[k], 360 + (int)_tweenObject.Location.Y - _scale[k], 110 + 2 * _scale[k], 110 + 2 * _scale[k]), GamePlay._sprites["assets_" + (31+k)]._source, Color.White);
             }
 
-            spriteBatch.Draw(GamePlay.Instance.dialog, Vector2((Device_Width - GamePlay._sprites["game_6"]._source.Width) / 2, 230) + _tweenObject.Location, new Rectangle?(GamePlay._sprites["game_6"]._source), Color.White);
+            spriteBatch.Draw(GamePlay.Instance.dialog, Vector2((Device_Width - GamePlay._sprites["game_6"]._source.Width) / 2, 230) + _tweenObject.Location, GamePlay._sprites["game_6"]._source, Color.White);
 
             base.Draw(gameTime);
 

@@ -22,10 +22,10 @@ namespace Shared
         /// Pets spawned left of screen centre walk right, mirrored, and start 50 px further in; the
         /// rest keep the default leftward walk.
         /// </summary>
-        public PetRun(string index,float x, float y)
+        public PetRun(string _toy_name,float x, float y)
         {
             this._position = new Vector2(x, y);
-            this.Toy_Name = index;
+            this.Toy_Name = _toy_name;
            
 
 
@@ -46,7 +46,7 @@ namespace Shared
 
             skeleton.FlipX = isFlip;
           
-            var stateData = new Spine.AnimationStateData(skeleton.Data as Spine.SkeletonData);
+            var stateData = new Spine.AnimationStateData(skeleton.Data);
             state = new Spine.AnimationState(stateData);
             state.Complete += State_Complete;//completedlisnter
 

@@ -105,10 +105,10 @@ namespace Shared
             // plus the tween offset.
             this.spriteBatch.Draw(Toy_Blast.GamePlay.Instance.dialog,
            new Vector2((Device_Width - Toy_Blast.GamePlay._sprites["game_20"]._source.Width) / 2, (Device_Height - Toy_Blast.GamePlay._sprites["game_20"]._source.Height) / 2 - offset) + _tween.Location,
-           new Rectangle?(Toy_Blast.GamePlay._sprites["game_20"]._source),
+           Toy_Blast.GamePlay._sprites["game_20"]._source,
                Color.White);
 
-            this.spriteBatch.Draw(LevelPage.Instance.level_asset, new Vector2(415, 315) + _tween.Location, new Rectangle?(Toy_Blast.GamePlay._sprites["level_page_18"]._source), Color.White);
+            this.spriteBatch.Draw(LevelPage.Instance.level_asset, new Vector2(415, 315) + _tween.Location, Toy_Blast.GamePlay._sprites["level_page_18"]._source, Color.White);
 
             base.Draw(gameTime);
         }

@@ -54,7 +54,7 @@ namespace Shared
 
             this.spriteBatch.Draw(Toy_Blast.GamePlay.Instance.dialog,
            new Vector2(Device_Width / 2, Device_Height / 2) + _tween.Location,
-           new Rectangle?(Toy_Blast.GamePlay._sprites["game_34"]._source),
+           Toy_Blast.GamePlay._sprites["game_34"]._source,
                Color.White,
                0f,
                Toy_Blast.GamePlay._sprites["game_34"].center,
@@ -65,11 +65,11 @@ namespace Shared
 
             // The button is drawn at 70% scale around the frame's own centre and angle. The tap
             // area below scales the same frame's size by 0.7.
-            spriteBatch.Draw(Toy_Blast.GamePlay.Instance.game_22, new Vector2(Device_Width / 2, 530 + _tween.Location.Y), new Rectangle?(Toy_Blast.GamePlay._sprites["videonex" + video_frame]._source), Color.White,
+            spriteBatch.Draw(Toy_Blast.GamePlay.Instance.game_22, new Vector2(Device_Width / 2, 530 + _tween.Location.Y), Toy_Blast.GamePlay._sprites["videonex" + video_frame]._source, Color.White,
                 Toy_Blast.GamePlay._sprites["videonex" + video_frame].angle,
                           Toy_Blast.GamePlay._sprites["videonex" + video_frame].center, 0.7f, SpriteEffects.None, 0f);
 
-            this.spriteBatch.Draw(LevelPage.Instance.level_asset, new Vector2(370, 310 + _tween.Location.Y), new Rectangle?(Toy_Blast.GamePlay._sprites["level_page_18"]._source), Color.White);
+            this.spriteBatch.Draw(LevelPage.Instance.level_asset, new Vector2(370, 310 + _tween.Location.Y), Toy_Blast.GamePlay._sprites["level_page_18"]._source, Color.White);
 
             base.Draw(gameTime);
         }
@@ -114,7 +114,7 @@ namespace Shared
                     {
 
                         
-                        ((Android.App.Activity)screenManager._activiy).RunOnUiThread(screenManager.ShowRewardedVideo);
+                        screenManager._activiy.RunOnUiThread(screenManager.ShowRewardedVideo);
                         // Leaving here keeps any further gestures queued for the next Update.
                         break;
 

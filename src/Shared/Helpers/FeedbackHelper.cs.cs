@@ -227,8 +227,7 @@ namespace Shared.Helpers
             Intent intent = new Intent(Intent.ActionView, uri);
             // The store intent starts only when an activity can handle the market URI, which
             // avoids an exception on devices without a store.
-            var packageFlags = Activity1._instance.PackageManager.QueryIntentActivities(intent, 0);
-            if (packageFlags.Count > 0)
+            if (Activity1._instance.PackageManager.QueryIntentActivities(intent, 0).Count > 0)
                 Activity1._instance.StartActivity(intent);
         }
 
