@@ -120,9 +120,9 @@ namespace Toy_Blast
             else if(_name.Contains("Move_Color"))
             {
                 // The last character of the name picks the colour. It forms the image key
-                // "Move_Color_Blast_" + col, so the name must end in a character for which that
+                // "Move_Color_Blast_" + color, so the name must end in a character for which that
                 // key exists.
-                string col = _name[_name.Length - 1] + "";
+                string color = _name[_name.Length - 1] + "";
 
                 if (ResourcesToCollect("Collect_Color_Blast", out pos))
                 {
@@ -130,7 +130,7 @@ namespace Toy_Blast
                     // imageWidth 80 and column 2, x is 20 + 160 + 40 = 220, and y follows the same
                     // rule from upperGap and imageHeight.
                     GamePlay.Instance._listOfCollect.Add(new Collect(new Vector2(GamePlay.leftGap + _Col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + GamePlay.imageHeight * _Row + GamePlay.imageHeight / 2), pos,
-                        13,GamePlay.Instance._image_mapping_data["Move_Color_Blast_" + col].image_name,0.5f));
+                        13,GamePlay.Instance._image_mapping_data["Move_Color_Blast_" + color].image_name,0.5f));
                 }
                 GamePlay._matrix[_Row, _Col] = "Blank";
 
@@ -596,9 +596,9 @@ namespace Toy_Blast
                            // The last character must be a digit, or Convert.ToInt32 throws. It
                            // picks a block of five particle frames: digit 1 gives 60–64 and digit
                            // 3 gives 70–74.
-                           int val = 60 + (Convert.ToInt32(_name[_name.Length - 1] + "") - 1) * 5;
+                           int firstFrame = 60 + (Convert.ToInt32(_name[_name.Length - 1] + "") - 1) * 5;
 
-                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect(3, _row, _col, new int[] { val, val + 4, val + 2, val + 3, val + 4, val + 1, val + 4, val + 4 }));
+                            GamePlay.Instance._supernova_particle_effects.Add(new SuperNova_Particle_Effect(3, _row, _col, new int[] { firstFrame, firstFrame + 4, firstFrame + 2, firstFrame + 3, firstFrame + 4, firstFrame + 1, firstFrame + 4, firstFrame + 4 }));
 
                             GamePlay._matrix[_row, _col] = "Blank";
                         }

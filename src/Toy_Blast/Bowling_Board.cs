@@ -71,16 +71,16 @@ namespace Toy_Blast
         /// </summary>
         private void Add_Cake(int _row, int _col)
         {
-            Vector2 vector;
-            vector = Vector2(GamePlay.leftGap + (_col) * GamePlay.imageWidth, GamePlay.upperGap + (_row) * GamePlay.imageHeight);
-            _listOfPins.Add(vector + Vector2(18.5f, 50f));
-            _listOfPins.Add(vector + Vector2(42.5f, 67.5f));
-            _listOfPins.Add(vector + Vector2(70f, 51.5f));
-            _listOfPins.Add(vector + Vector2(62f, 21f));
-            _listOfPins.Add(vector + Vector2(31.5f, 22.5f));
-            _listOfPins.Add(vector + Vector2(62.5f, 40f));
-            _listOfPins.Add(vector + Vector2(26f, 35f));
-            _listOfPins.Add(vector + Vector2(41.5f, 53f));
+            Vector2 corner;
+            corner = Vector2(GamePlay.leftGap + (_col) * GamePlay.imageWidth, GamePlay.upperGap + (_row) * GamePlay.imageHeight);
+            _listOfPins.Add(corner + Vector2(18.5f, 50f));
+            _listOfPins.Add(corner + Vector2(42.5f, 67.5f));
+            _listOfPins.Add(corner + Vector2(70f, 51.5f));
+            _listOfPins.Add(corner + Vector2(62f, 21f));
+            _listOfPins.Add(corner + Vector2(31.5f, 22.5f));
+            _listOfPins.Add(corner + Vector2(62.5f, 40f));
+            _listOfPins.Add(corner + Vector2(26f, 35f));
+            _listOfPins.Add(corner + Vector2(41.5f, 53f));
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace Toy_Blast
                             }
                             // The pin is also thrown off the board as a projectile, whether or not
                             // it counts toward a goal.
-                            GamePlay.Instance.listOfProjectileStone.Add(new ProjectileMotion(image_pin, _listOfPins[_listOfPins.Count - 1].X, _listOfPins[_listOfPins.Count - 1].Y, 1, ((int)(MainPage.ran.Next(80, 100))), (int)(MainPage.ran.Next(3, 15)), 0));
+                            GamePlay.Instance.listOfProjectileStone.Add(new ProjectileMotion(image_pin, _listOfPins[_listOfPins.Count - 1].X, _listOfPins[_listOfPins.Count - 1].Y, 1, MainPage.ran.Next(80, 100), MainPage.ran.Next(3, 15), 0));
                             _listOfPins.RemoveAt(_listOfPins.Count - 1);
                         }
                         else if (_color == _pin_color)
@@ -265,7 +265,7 @@ namespace Toy_Blast
                             {
                                 GamePlay.Instance._listOfCollect.Add(new Collect(_listOfPins[_listOfPins.Count - 1], index,0));
                             }
-                            GamePlay.Instance.listOfProjectileStone.Add(new ProjectileMotion(image_pin, _listOfPins[_listOfPins.Count - 1].X, _listOfPins[_listOfPins.Count - 1].Y, 1, ((int)(MainPage.ran.Next(80, 100))), (int)(MainPage.ran.Next(3, 15)), 0));
+                            GamePlay.Instance.listOfProjectileStone.Add(new ProjectileMotion(image_pin, _listOfPins[_listOfPins.Count - 1].X, _listOfPins[_listOfPins.Count - 1].Y, 1, MainPage.ran.Next(80, 100), MainPage.ran.Next(3, 15), 0));
                             _listOfPins.RemoveAt(_listOfPins.Count - 1);
                         }
                     }
@@ -273,15 +273,13 @@ namespace Toy_Blast
                     // the shake from the fixed offset instead of stacking.
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween);
                     _tween.Location = Vector2(10, 0);
-                    TweenEngine.Tween t = TweenEngine.Tween.to(_tween, 2, 0.3f).ease(TweenEngine.TweenEquations.easeOutBack).target(0, 0);
-                    t.start(GamePlay.Instance.screenManager.tweenManager);
+                    TweenEngine.Tween.to(_tween, 2, 0.3f).ease(TweenEngine.TweenEquations.easeOutBack).target(0, 0).start(GamePlay.Instance.screenManager.tweenManager);
 
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween_pin);
                     // The pins start further out (15 px) and settle more slowly (0.4) than the
                     // board (10 px, 0.3), so they trail it.
                     _tween_pin.Location = Vector2(15, 0);
-                    TweenEngine.Tween t1 = TweenEngine.Tween.to(_tween_pin, 2, 0.4f).ease(TweenEngine.TweenEquations.easeOutBack).target(0, 0);
-                    t1.start(GamePlay.Instance.screenManager.tweenManager);
+                    TweenEngine.Tween.to(_tween_pin, 2, 0.4f).ease(TweenEngine.TweenEquations.easeOutBack).target(0, 0).start(GamePlay.Instance.screenManager.tweenManager);
                     if (_listOfPins.Count == 0)
                     {
                         if (_pin_color == "")
@@ -290,10 +288,10 @@ namespace Toy_Blast
                         }
                         else
                         {
-                            int value = Convert.ToInt32(_pin_color) - 1;
+                            int colorIndex = Convert.ToInt32(_pin_color) - 1;
                             // Each colour takes three consecutive entries starting at 122: colour
                             // 1 gives 122–124, and colour 2 gives 125–127.
-                            GamePlay.Instance._supernova_particle_effects.Add(new Code_Files.SuperNova_Particle_Effect(0, position, new int[] { 122 + (value * 3), 122 + (value * 3) + 1, 122 + (value * 3) + 2, 141, 140, 141, 141, 140 }));
+                            GamePlay.Instance._supernova_particle_effects.Add(new Code_Files.SuperNova_Particle_Effect(0, position, new int[] { 122 + (colorIndex * 3), 122 + (colorIndex * 3) + 1, 122 + (colorIndex * 3) + 2, 141, 140, 141, 141, 140 }));
                         }
                         for (int j = 0; j < _listOfPoint.Length; j++)
                         {

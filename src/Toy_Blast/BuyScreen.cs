@@ -54,8 +54,7 @@ namespace Toy_Blast
             _tween = new TweenObject();
             _tween.Location = Vector2(0, -300);
             _tween.Equation = TweenEquations.easeOutBack;
-            Tween t = Tween.to(_tween, 1, 1).target(0).ease(_tween.Equation);
-            t.start(screenManager.tweenManager);
+            Tween.to(_tween, 1, 1).target(0).ease(_tween.Equation).start(screenManager.tweenManager);
             base.ReInitialize();
         }
         public override void LoadContent()

@@ -249,8 +249,7 @@ namespace Toy_Blast
             }
             // Each frame adds a trail point at alpha 0.2, which fades by 0.025 per frame. A point
             // therefore lasts about eight frames.
-            Vector3 v = new Vector3(tweenObject.getPosition().X, tweenObject.getPosition().Y, 0.2f);
-            _smoke_positions.Add(v);
+            _smoke_positions.Add(new Vector3(tweenObject.getPosition().X, tweenObject.getPosition().Y, 0.2f));
             for(int i=0;i<_smoke_positions.Count;i++)
             {
                 if((_smoke_positions[i].Z - 0.025f) > 0)
