@@ -17,7 +17,7 @@ namespace ClassLibrary1
         /// </summary>
         public void Load(string file)
         {
-            using (Stream stream = ((global::Android.Content.Context)Activity1._instance).Assets.Open(file))
+            using (Stream stream = Activity1._instance.Assets.Open(file))
             {
                 Parse(XDocument.Load(stream).Root.Element("dict"));
             }

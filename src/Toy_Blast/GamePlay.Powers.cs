@@ -79,7 +79,7 @@ namespace Toy_Blast
                 _free_power_string = powers[ran.Next(0, powers.Length)];
                 is_free_power = true;
                 ScreenManager.free_coins = true;
-                ((Android.App.Activity)screenManager._activiy).RunOnUiThread(screenManager.ShowRewardedVideo);
+                screenManager._activiy.RunOnUiThread(screenManager.ShowRewardedVideo);
                 return true;
             }
 

@@ -654,9 +654,9 @@ namespace Toy_Blast
         public void UpdateTween(TweenAccesors.TweenTexture2D tweenObject, Vector2 target, Vector2 start, float delay, int type = 0)
         {
             tweenObject.setPosition(start);
-            Tween.to(tweenObject, 1, 0.75f).target(target.X, target.Y).ease(TweenEquations.easeInSine).Delay(delay).start(screenManager.tweenManager);
+            Tween.to(tweenObject, (int)TweenAccesors.TweenTexture2D.Tweens.POS_XY, 0.75f).target(target.X, target.Y).ease(TweenEquations.easeInSine).Delay(delay).start(screenManager.tweenManager);
             if (type != 3)
-                Tween.to(tweenObject, 3, 0.75f).target(tweenObject._final_scale, tweenObject._final_scale).ease(TweenEquations.easeInSine).Delay(delay).start(screenManager.tweenManager);
+                Tween.to(tweenObject, (int)TweenAccesors.TweenTexture2D.Tweens.SCALE_XY, 0.75f).target(tweenObject._final_scale, tweenObject._final_scale).ease(TweenEquations.easeInSine).Delay(delay).start(screenManager.tweenManager);
         }
 
         /// <summary>A star for each third of the score bar filled.</summary>

@@ -169,8 +169,8 @@ namespace Toy_Blast
         }
         private static void CreateRandomList(int[] array,int maxNum)
         {
-            int num = 0;
-            bool flag;
+            int drawn = 0;
+            bool isDuplicate;
             int i;
             for (i = 0; i < array.Length; i++)
             {
@@ -178,38 +178,38 @@ namespace Toy_Blast
                 // the marker cannot clash with a drawn value.
                 array[i] = -1;
             }
-            num = 0;
-            flag = false;
-            int ArrayNum= 0;
-            while (ArrayNum < array.Length)
+            drawn = 0;
+            isDuplicate = false;
+            int slot= 0;
+            while (slot < array.Length)
             {
-                while (array[ArrayNum] == -1)
+                while (array[slot] == -1)
                 {
                     // Rejection sampling: draw in [0, maxNum) and retry until the value differs
                     // from every slot already filled. The array must be no longer than maxNum, or
                     // the loop never ends. For example, a length of 3 with maxNum 5 could yield
                     // {4, 0, 2}.
-                    num = GamePlay.ran.Next(0, maxNum);
-                    for (int j = 0; j < ArrayNum; j++)
+                    drawn = GamePlay.ran.Next(0, maxNum);
+                    for (int j = 0; j < slot; j++)
                     {
-                        if (num == array[j])
+                        if (drawn == array[j])
                         {
-                            flag = true;
+                            isDuplicate = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isDuplicate)
                     {
                         // Clear the duplicate flag so the next draw for the same slot starts
                         // fresh.
-                        flag = false;
+                        isDuplicate = false;
                     }
                     else
                     {
-                        array[ArrayNum] = num;
+                        array[slot] = drawn;
                     }
                 }
-                ArrayNum++;
+                slot++;
 
             }
         }

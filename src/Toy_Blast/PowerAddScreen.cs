@@ -67,7 +67,7 @@ namespace Toy_Blast
             // InvalidCastException.
             builder.SetCancelable(false);
             builder.SetOnCancelListener((Android.Content.IDialogInterfaceOnCancelListener)base.screenManager._activiy);
-            ((Android.App.Activity)base.screenManager._activiy).RunOnUiThread((Action)delegate {
+            base.screenManager._activiy.RunOnUiThread((Action)delegate {
                 builder.Show();
             });
         }
@@ -87,13 +87,13 @@ namespace Toy_Blast
         public override void Draw(GameTime gameTime)
         {
             string[] strArray;
-            float[] numArray;
+            float[] icon_scales;
             // Dims the whole screen to 70% black behind the pop-up.
             base.spriteBatch.Draw(base.screenManager.blank, Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.7f);
             // pop_up is reused as a scratch texture: first the summary image, then the game assets
             // sheet.
             this.pop_up = GameSummary.Instance.gameSummaryImage;
-            base.spriteBatch.Draw(this.pop_up, Vector2((int)(Device_Width / 2), (int)(Device_Height / 2)), null, Color.White, 0f, Vector2((int)(this.pop_up.Width / 2), (int)(this.pop_up.Height / 2)), 1f, SpriteEffects.None, 0f);
+            base.spriteBatch.Draw(this.pop_up, Vector2(Device_Width / 2, Device_Height / 2), null, Color.White, 0f, Vector2(this.pop_up.Width / 2, this.pop_up.Height / 2), 1f, SpriteEffects.None, 0f);
             // Each label is drawn twice: a 50% black copy one pixel left and down as a shadow,
             // then the real text. Centering is (Device_Width - scale * text width) / 2. For
             // example, a 480 width and 400-wide text at 0.55 gives (480 - 220) / 2 = 130.
@@ -102,20 +102,20 @@ namespace Toy_Blast
             base.spriteBatch.DrawString(gameFont, this.power_title, Vector2(((Device_Width - (0.8f * gameFont.MeasureString(this.power_title).X)) / 2f) - 1f, 243f), Color.Black * 0.5f, 0f, Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
             base.spriteBatch.DrawString(gameFont, this.power_title, Vector2((Device_Width - (0.8f * gameFont.MeasureString(this.power_title).X)) / 2f, 242f), Color.Yellow, 0f, Vector2(0f, 0f), 0.8f, SpriteEffects.None, 0f);
             this.pop_up = GamePlay.Instance.game_assets;
-            base.spriteBatch.Draw(this.pop_up, Vector2((int)(Device_Width / 2), (int)360f), new Rectangle?(GamePlay._sprites["assets_1"]._source), Color.White, 0f, GamePlay._sprites["assets_1"].center, 1f, SpriteEffects.None, 0f);
+            base.spriteBatch.Draw(this.pop_up, Vector2(Device_Width / 2, 360f), GamePlay._sprites["assets_1"]._source, Color.White, 0f, GamePlay._sprites["assets_1"].center, 1f, SpriteEffects.None, 0f);
             // Powers 0-4 use sprites assets_14 to assets_18 from game_assets, each with its own
             // scale times 1.7. Powers 5-7 use named sprites from game_elements. power_gap from
             // ReInitialize nudges the icon vertically.
             if (this._selected_power < 5)
             {
-                numArray = new float[] { 0.38f, 0.35f, 0.34f, 0.3f, 0.35f };
-                base.spriteBatch.Draw(GamePlay.Instance.game_assets, Vector2((int)((Device_Width / 2) - 30), (int)((350 + this.power_gap) + 20)), new Rectangle?(GamePlay._sprites["assets_" + (14 + this._selected_power)]._source), Color.White, 0f, GamePlay._sprites["assets_" + (14 + this._selected_power)].center, numArray[this._selected_power] * 1.7f, SpriteEffects.None, 0f);
+                icon_scales = new float[] { 0.38f, 0.35f, 0.34f, 0.3f, 0.35f };
+                base.spriteBatch.Draw(GamePlay.Instance.game_assets, Vector2((Device_Width / 2) - 30, (350 + this.power_gap) + 20), GamePlay._sprites["assets_" + (14 + this._selected_power)]._source, Color.White, 0f, GamePlay._sprites["assets_" + (14 + this._selected_power)].center, icon_scales[this._selected_power] * 1.7f, SpriteEffects.None, 0f);
             }
             else
             {
-                numArray = new float[] { 0.9f, 0.8f, 0.45f };
+                icon_scales = new float[] { 0.9f, 0.8f, 0.45f };
                 strArray = new string[] { "Rotor", "Bomb", "Collect_Color_Blast" };
-                base.spriteBatch.Draw(GamePlay.Instance.game_elements, Vector2((int)((Device_Width / 2) - 30), (int)((350 + this.power_gap) + 20)), new Rectangle?(GamePlay._sprites[strArray[this._selected_power - 5]]._source), Color.White, GamePlay._sprites[strArray[this._selected_power - 5]].angle, GamePlay._sprites[strArray[this._selected_power - 5]].center, numArray[this._selected_power - 5], SpriteEffects.None, 0f);
+                base.spriteBatch.Draw(GamePlay.Instance.game_elements, Vector2((Device_Width / 2) - 30, (350 + this.power_gap) + 20), GamePlay._sprites[strArray[this._selected_power - 5]]._source, Color.White, GamePlay._sprites[strArray[this._selected_power - 5]].angle, GamePlay._sprites[strArray[this._selected_power - 5]].center, icon_scales[this._selected_power - 5], SpriteEffects.None, 0f);
             }
             base.spriteBatch.DrawString(gameFont, "X 3", Vector2(269f, 346f), Color.Black * 0.5f, 0f, Vector2(0f, 0f), 0.75f, SpriteEffects.None, 0f);
             base.spriteBatch.DrawString(gameFont, "X 3", Vector2(270f, 345f), Color.Yellow, 0f, Vector2(0f, 0f), 0.75f, SpriteEffects.None, 0f);
@@ -124,22 +124,22 @@ namespace Toy_Blast
             strArray = this._power_description.Split(new char[] { '#' });
             for (int i = 0; i < strArray.Length; i++)
             {
-                base.spriteBatch.DrawString(gameFont, strArray[i], Vector2(((Device_Width - (0.5f * gameFont.MeasureString(strArray[i]).X)) / 2f) - 1f, (float)(((435 + (i * 0x1c)) + this.ygap_power_description) + 20f) + 1f), Color.Black * 0.5f, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
-                base.spriteBatch.DrawString(gameFont, strArray[i], Vector2((Device_Width - (0.5f * gameFont.MeasureString(strArray[i]).X)) / 2f, (float)((435 + (i * 0x1c)) + this.ygap_power_description) + 20f), Color.White, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
+                base.spriteBatch.DrawString(gameFont, strArray[i], Vector2(((Device_Width - (0.5f * gameFont.MeasureString(strArray[i]).X)) / 2f) - 1f, (((435 + (i * 0x1c)) + this.ygap_power_description) + 20f) + 1f), Color.Black * 0.5f, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
+                base.spriteBatch.DrawString(gameFont, strArray[i], Vector2((Device_Width - (0.5f * gameFont.MeasureString(strArray[i]).X)) / 2f, ((435 + (i * 0x1c)) + this.ygap_power_description) + 20f), Color.White, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
             }
             // The right button shows the price. Text scale is 0.375 for Cancel and 0.475 for the
             // price.
-            string[] strArray2 = new string[] { "Cancel", this._power_rate[this._selected_power].ToString() };
-            float[] singleArray2 = new float[] { 3f, 1f };
+            string[] button_labels = new string[] { "Cancel", this._power_rate[this._selected_power].ToString() };
+            float[] label_y_offsets = new float[] { 3f, 1f };
             for (int j = 0; j < 2; j++)
             {
                 // Buttons are 135x50 at x = 84 + 170 * j, y = 550. The tap rectangles in Update
                 // use the same values, so change both together.
-                base.spriteBatch.Draw(GamePlay.Instance.game_assets, Rectangle(0x54 + (j * 170), 550, 0x87, 50), new Rectangle?(GamePlay._sprites["assets_2"]._source), Color.White);
-                base.spriteBatch.DrawString(gameFont, strArray2[j], Vector2((float)((0x58 + (j * 180)) + 0x27), (float)((540f + singleArray2[j]) + 21f)), Color.Black * 0.5f, 0f, Vector2(0f, 0f), 0.375f + (j * 0.1f), SpriteEffects.None, 0f);
-                base.spriteBatch.DrawString(gameFont, strArray2[j], Vector2((float)((0x58 + (j * 180)) + 40), (float)((540f + singleArray2[j]) + 20f)), ColorUpdate(0xff, 0xf7, 0xd6, 0xff), 0f, Vector2(0f, 0f), 0.375f + (j * 0.1f), SpriteEffects.None, 0f);
+                base.spriteBatch.Draw(GamePlay.Instance.game_assets, Rectangle(0x54 + (j * 170), 550, 0x87, 50), GamePlay._sprites["assets_2"]._source, Color.White);
+                base.spriteBatch.DrawString(gameFont, button_labels[j], Vector2((0x58 + (j * 180)) + 0x27, (540f + label_y_offsets[j]) + 21f), Color.Black * 0.5f, 0f, Vector2(0f, 0f), 0.375f + (j * 0.1f), SpriteEffects.None, 0f);
+                base.spriteBatch.DrawString(gameFont, button_labels[j], Vector2((0x58 + (j * 180)) + 40, (540f + label_y_offsets[j]) + 20f), ColorUpdate(0xff, 0xf7, 0xd6, 0xff), 0f, Vector2(0f, 0f), 0.375f + (j * 0.1f), SpriteEffects.None, 0f);
             }
-            base.spriteBatch.Draw(GamePlay.Instance.game_assets, Vector2(10f, 10f), new Rectangle?(GamePlay._sprites["assets_2"]._source), Color.White);
+            base.spriteBatch.Draw(GamePlay.Instance.game_assets, Vector2(10f, 10f), GamePlay._sprites["assets_2"]._source, Color.White);
             base.spriteBatch.DrawString(gameFont, MainPage.TotalCoins.ToString(), Vector2(84f, 25f), Color.Brown * 0.5f, 0f, Vector2(0f, 0f), 0.75f, SpriteEffects.None, 0f);
             base.spriteBatch.DrawString(gameFont, MainPage.TotalCoins.ToString(), Vector2(85f, 24f), ColorUpdate(0xff, 0xf7, 0xd6, 0xff), 0f, Vector2(0f, 0f), 0.75f, SpriteEffects.None, 0f);
             base.Draw(gameTime);
@@ -158,8 +158,8 @@ namespace Toy_Blast
         {
             // Titles follow the _power_rate order. An index outside 0..7 throws here, before the
             // switch default is reached.
-            string[] strArray = new string[] { "Hammer Tool", "Row Cleaner", "Column Cleaner", "Color Crystal", "Color Changer", "Rocket", "Bomb", "Disco Ball" };
-            this.power_title = strArray[this._selected_power];
+            string[] titles = new string[] { "Hammer Tool", "Row Cleaner", "Column Cleaner", "Color Crystal", "Color Changer", "Rocket", "Bomb", "Disco Ball" };
+            this.power_title = titles[this._selected_power];
             this._power_description = "";
             switch (_selected_power)
             {

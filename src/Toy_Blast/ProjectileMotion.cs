@@ -65,19 +65,19 @@ namespace Toy_Blast
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(GamePlay.Instance.game_elements, this.position, new Rectangle?(GamePlay._sprites[this.tex]._source), Color.White, GamePlay._sprites[this.tex].angle + MathHelper.ToRadians((float)(this.rotate_sign * this.rotation)), GamePlay._sprites[this.tex].center, 0.4f, SpriteEffects.None, 0f);
+            spriteBatch.Draw(GamePlay.Instance.game_elements, this.position, GamePlay._sprites[this.tex]._source, Color.White, GamePlay._sprites[this.tex].angle + MathHelper.ToRadians(this.rotate_sign * this.rotation), GamePlay._sprites[this.tex].center, 0.4f, SpriteEffects.None, 0f);
         }
 
         public int getX(double time)
         {
             // Convert.ToInt16 rounds to nearest and throws OverflowException outside
             // -32768..32767.
-            return Convert.ToInt16((double)(this.vel * Math.Cos((double)this.angle) * time));
+            return Convert.ToInt16(this.vel * Math.Cos(this.angle) * time);
         }
 
         public int getY(double time)
         {
-            return (Convert.ToInt16((double)((this.vel * Math.Sin((double)this.angle)) * time)) - Convert.ToInt16((double)((50.0 * Math.Pow(time, 2.0)) / 2.0)));
+            return (Convert.ToInt16((this.vel * Math.Sin(this.angle)) * time) - Convert.ToInt16((g * Math.Pow(time, 2.0)) / 2.0));
         }
 
         public void projectile_loop()

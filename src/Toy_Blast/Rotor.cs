@@ -119,7 +119,7 @@ namespace Toy_Blast
                 name = _rotorImages[i];
                 // Every image is drawn at the cell centre plus the bounce offset, layered in the
                 // order added.
-                spriteBatch.Draw(GamePlay.Instance.game_elements, Vector2(GamePlay.leftGap + col * GamePlay.imageWidth + (int)GamePlay.imageWidth / 2, GamePlay.upperGap + row * GamePlay.imageHeight + (int)GamePlay.imageHeight / 2) + _rotate.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle, GamePlay._sprites[name].center, 0.5f, SpriteEffects.None, 0);
+                spriteBatch.Draw(GamePlay.Instance.game_elements, Vector2(GamePlay.leftGap + col * GamePlay.imageWidth + GamePlay.imageWidth / 2, GamePlay.upperGap + row * GamePlay.imageHeight + GamePlay.imageHeight / 2) + _rotate.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle, GamePlay._sprites[name].center, 0.5f, SpriteEffects.None, 0);
             }
         }
     }

@@ -120,16 +120,16 @@ namespace Toy_Blast
         {
             // storer is static and shared by all instances; it is reset before each draw loop.
             storer = -1;
-            String _reflect;
+            String digit_name;
             storer = 0;
             while (storer < myScore.Length)
             {
                 // Each digit is its own sprite, placed 15 px right of the previous one. Swapping
                 // the image name keeps the tween's colour, scale and position shared by all
                 // digits.
-                _reflect = image_name + myScore.Substring(storer, 1);
-                _number_show.SetImagename(_reflect);
-                spriteBatch.Draw(_number_show._image, _number_show.getPosition() + Vector2((int)(storer * 15), 0), _number_show.getSource(), _number_show.getColor(), _number_show.getAngle(), _number_show.getCenter(), _number_show.getScale(), SpriteEffects.None, 0);
+                digit_name = image_name + myScore.Substring(storer, 1);
+                _number_show.SetImagename(digit_name);
+                spriteBatch.Draw(_number_show._image, _number_show.getPosition() + Vector2(storer * 15, 0), _number_show.getSource(), _number_show.getColor(), _number_show.getAngle(), _number_show.getCenter(), _number_show.getScale(), SpriteEffects.None, 0);
                 storer++;
             }
         }

@@ -145,11 +145,11 @@ namespace Toy_Blast
                         // to 24 px. Across the path it is within ±fogRange.
                         for (int i = 0; i < 10; i++)
                         {
-                            Vector3 a = new Vector3(current.X, current.Y, 1.0f);
-                            a.X += Shared.MainPage.ran.Next(30) - 5;
-                            a.Y += Shared.MainPage.ran.Next(-fogRange, fogRange);
+                            Vector3 puff = new Vector3(current.X, current.Y, 1.0f);
+                            puff.X += Shared.MainPage.ran.Next(30) - 5;
+                            puff.Y += Shared.MainPage.ran.Next(-fogRange, fogRange);
 
-                            _smoke_positions.Add(a);
+                            _smoke_positions.Add(puff);
                         }
                     }
                 }
@@ -169,11 +169,11 @@ namespace Toy_Blast
                     {
                         for (int i = 0; i < 10; i++)
                         {
-                            Vector3 a = new Vector3(current.X, current.Y, 1.0f);
-                            a.X += (Shared.MainPage.ran.Next(-fogRange, fogRange));
-                            a.Y += Shared.MainPage.ran.Next(30) - 5;
+                            Vector3 puff = new Vector3(current.X, current.Y, 1.0f);
+                            puff.X += (Shared.MainPage.ran.Next(-fogRange, fogRange));
+                            puff.Y += Shared.MainPage.ran.Next(30) - 5;
 
-                            _smoke_positions.Add(a);
+                            _smoke_positions.Add(puff);
                         }
                     }
                 }
@@ -185,9 +185,9 @@ namespace Toy_Blast
             {
                 if(_smoke_positions[i].Z-0.05f>0)
                 {
-                    Vector3 val = _smoke_positions[i];
-                    val.Z -= 0.05f;
-                    _smoke_positions[i] = val;
+                    Vector3 puff = _smoke_positions[i];
+                    puff.Z -= 0.05f;
+                    _smoke_positions[i] = puff;
                 }
                 else
                 {
